@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class GivePointsWhenSmashed : MonoBehaviour 
+{
+	public int smashPointValue = 1;
+
+	public void Smashed()
+	{
+
+	}
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class FadeScreenHandler : MonoBehaviour {
+	public TweenColor colorTween;
+	
+	public void FadeInFinished() {
+		Destroy(gameObject);
+	}
+}

@@ -1,0 +1,4 @@
+public class PhysicsGlobals
+{
+	public static float CharacterGravityConstant = 70.0f;
+}

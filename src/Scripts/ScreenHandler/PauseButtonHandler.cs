@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class PauseButtonHandler : MonoBehaviour
+{
+	public void OpenPauseScreen()
+	{
+		GUIManager.Singleton.SpawnPauseScreenUI ();
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class SideScrollingRunnerRegion : SideScrollingRegion
+{
+	public float desiredRunDirection = 1.0f;
+}

@@ -217,6 +217,7 @@ public class IAPManager : MonoBehaviour
 		this.curPurchaseResponseTarget = purchaseResponseTarget;
 		
 		Debug.Log("Getting Info For: " + purchaseType.ToString());
+		BillingStore.GetPurchaseInfo(this, purchaseType);
 	}
 	
 	// ---------------- Purchase --------------
@@ -229,10 +230,12 @@ public class IAPManager : MonoBehaviour
 			return;
 		
 		this.curPurchaseResponseTarget = purchaseResponseTarget;
+		BillingStore.Purchase(this, purchaseType);
 	}
 	
 	// ---------------- RestorePurchases --------------
 	public void RestorePurchases()
 	{
+		BillingStore.RestorePurchases(this);
 	}
 }

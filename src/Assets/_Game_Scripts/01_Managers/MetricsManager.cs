@@ -52,6 +52,7 @@ public class MetricsManager : MonoBehaviour
     {
         Dictionary<string, string> logOptions = new Dictionary<string, string>();
         logOptions.Add("Level Name", levelName);
+        Analytics.LogEvent("StartOfLevel", logOptions);
     }
 
     public void EndOfLevelEvent()
@@ -59,6 +60,7 @@ public class MetricsManager : MonoBehaviour
         Dictionary<string, string> logOptions = new Dictionary<string, string>();
         logOptions.Add("K Rescued", "" + ScoreManager.Singleton.KittiesRescuedLastZone);
         logOptions.Add("GK Rescued", "" + ScoreManager.Singleton.GoldenKittiesRescuedLastZone);
+        Analytics.LogEvent("EndOfLevelEvent", logOptions);
     }
 
     public void PickupCollected(PowerupPickup.PowerupType type, bool wasGK = false)
@@ -87,6 +89,8 @@ public class MetricsManager : MonoBehaviour
             fpsOptions.Add("FPS Tier", "Low");
         else
             fpsOptions.Add("FPS Tier", "Horrible");
+        Analytics.LogEvent("PickupCollected", logOptions);
+        Analytics.LogEvent("PickupCollectedFPS", fpsOptions);
 
     }
 
@@ -105,6 +109,7 @@ public class MetricsManager : MonoBehaviour
             else if (type == PowerupPickup.PowerupType.KittyMagnet)
                 logOptions.Add("Type", "Kitty Magnet");
         }
+        Analytics.LogEvent("PickupDespawned", logOptions);
     }
 
     public void Died()
@@ -112,6 +117,7 @@ public class MetricsManager : MonoBehaviour
         // BI 4.1
         Dictionary<string, string> logOptions = new Dictionary<string, string>();
         logOptions.Add("Hazard", "" + HazardManager.Singleton.LastHazardLevel);
+        Analytics.LogEvent("Died", logOptions);
     }
 
     public void Continued(bool boughtOnSpot)
@@ -123,6 +129,7 @@ public class MetricsManager : MonoBehaviour
             logOptions.Add("Payment", "Money");
         else
             logOptions.Add("Payment", "GK");
+        Analytics.LogEvent("Continued", logOptions);
     }
 
 
@@ -134,6 +141,7 @@ public class MetricsManager : MonoBehaviour
             logOptions.Add("Source", "Shortcut");
         else
             logOptions.Add("Source", "Main Button");
+        Analytics.LogEvent("WentToStore", logOptions);
     }
 
     public void BoughtGK(int amount)
@@ -141,6 +149,7 @@ public class MetricsManager : MonoBehaviour
         // BI 4.3.1
         Dictionary<string, string> logOptions = new Dictionary<string, string>();
         logOptions.Add("Amount", "" + amount + "GK");
+        Analytics.LogEvent("BoughtGK", logOptions);
     }
 
     public void BoughtIAP(IAPManager.IAPTypes type)
@@ -148,12 +157,14 @@ public class MetricsManager : MonoBehaviour
         // BI 4.4
         Dictionary<string, string> logOptions = new Dictionary<string, string>();
         logOptions.Add("Item", type.ToString());
+        Analytics.LogEvent("BoughtIAP", logOptions);
     }
 
     public void StoreBoughtAnything(StoreScreenHandler.StoreItemCode type)
     {
         Dictionary<string, string> logOptions = new Dictionary<string, string>();
         logOptions.Add("Item", type.ToString());
+        Analytics.LogEvent("StoreBoughtAnything", logOptions);
     }
 
     public void StoreBoughtSomethingRealMoney(StoreScreenHandler.StoreItemCode type)
@@ -161,6 +172,7 @@ public class MetricsManager : MonoBehaviour
         // BI 1.5
         Dictionary<string, string> logOptions = new Dictionary<string, string>();
         logOptions.Add("Item", type.ToString());
+        Analytics.LogEvent("StoreBoughtSomethingRealMoney", logOptions);
     }
 
     public void StoreBoughtSomethingFakeMoney(StoreScreenHandler.StoreItemCode type, bool payedInGK)
@@ -172,21 +184,25 @@ public class MetricsManager : MonoBehaviour
             logOptions.Add("Currency", "GK");
         else
             logOptions.Add("Currency", "k");
+        Analytics.LogEvent("StoreBoughtSomethingFakeMoney", logOptions);
     }
 
     public void StartedTutorial()
     {
         // BI 1.5
+        Analytics.LogEvent("StartedTutorial");
     }
 
     public void FinishedTutorial()
     {
         // BI 1.5
+        Analytics.LogEvent("FinishedTutorial");
     }
 
     public void SkippedTutorial()
     {
         // BI 1.5
+        Analytics.LogEvent("SkippedTutorial");
     }
 
     public void SavedKitty(bool isGolden)
@@ -196,6 +212,7 @@ public class MetricsManager : MonoBehaviour
             logOptions.Add("Type", "Golden");
         else
             logOptions.Add("Type", "Regular");
+        Analytics.LogEvent("SavedKitty", logOptions);
     }
 
     public void ScoreTweet(bool wasRewarded, bool wasSkipped)
@@ -215,5 +232,6 @@ public class MetricsManager : MonoBehaviour
             else
                 logOptions.Add("Reaction", "Tweeted");
         }
+        Analytics.LogEvent("ScoreTweet", logOptions);
     }
 }

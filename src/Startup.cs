@@ -143,7 +143,7 @@ public class Startup : MonoBehaviour
 				uiLoading.loadingScreenFadeValue = 1.0f;
 				mode = 11;
 				delay = 0.1f;
-				Application.LoadLevel("Initial FireHouse");
+				Application.LoadLevel("Initial Firehouse");
 			}
 		}
 	}

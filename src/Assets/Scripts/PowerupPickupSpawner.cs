@@ -27,7 +27,7 @@ public class PowerupPickupSpawner : MonoBehaviour
 	public void OnSpawned()
 	{
 		// should we spawn?
-		if (GameStateManager.Singleton.ShouldSpawnPowerup == PowerupPickup.PowerupType.None)
+		if (GameStateManager.Singleton.ShouldSpawnPowerup == PowerupPickup.PowerupType.Invalid)
 		{
 			return;
 		}

@@ -61,7 +61,7 @@ public class PauseScreenHandler : MonoBehaviour {
             return;
         }
 
-        if (WiiUButtonInput.GetButtonDown(WiiUGamePadButton.WiiUGamePadButton_Plus)) {
+        if (WiiUButtonInput.GetButtonDown(WiiUGamePadButton.BUTTON_PLUS)) {
             this.ClosePauseScreen();
         }
     }

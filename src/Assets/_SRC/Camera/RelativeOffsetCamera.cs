@@ -86,6 +86,7 @@ public class RelativeOffsetCamera : MonoBehaviour
 		if (maxYEnabled && (newPosition.y > maxY)) {
 			newPosition.y = maxY;
 		}
+		transform.position = newPosition;
 	}
 	
 	void UpdateRelativeOrientation()

@@ -27,13 +27,13 @@ public class KittyCongaLineAI : MonoBehaviour
         // only update history when time exists
         if (Time.deltaTime > 0.00001f)
         {
-            congaPositions.RemoveLast();
+            if (congaPositions.Count > 0) congaPositions.RemoveLast();
             while (congaPositions.Count < maxCongaHistory)
             {
                 congaPositions.AddFirst(gameObject.transform.position);
             }
             
-            congaRotations.RemoveLast();
+            if (congaRotations.Count > 0) congaRotations.RemoveLast();
             while (congaRotations.Count < maxCongaHistory)
             {
                 congaRotations.AddFirst(gameObject.transform.rotation);

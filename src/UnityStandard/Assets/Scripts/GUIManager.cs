@@ -141,7 +141,7 @@ public class GUIManager : MonoBehaviour {
         if (curSpawnedUIType == string.Empty) {
             SpawnGameUI();
         }
-        if (WiiUButtonInput.GetButtonUp(WiiUGamePadButton.WIIU_GAMEPAD_BUTTON_PLUS)) {
+        if (WiiUButtonInput.GetButtonUp(WiiUGamePadButton.BUTTON_PLUS)) {
             if (!IsPauseScreenUIActive() && !IsFadeToBlackActive() &&
                     (IsGameUIActive() || IsFirehouseMainRoomUIActive())) {
                 SpawnPauseScreenUI();

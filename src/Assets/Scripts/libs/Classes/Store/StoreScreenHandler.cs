@@ -560,7 +560,7 @@ public class StoreScreenHandler : global::UnityEngine.MonoBehaviour
 			this.showIAPInProgressPage = false;
 			this.showIAPFinishedPage = false;
 		}
-		if (global::WiiUButtonInput.GetButtonUp(global::UnityEngine.WiiUGamePadButton.ButtonPlus))
+		if (global::WiiUButtonInput.GetButtonUp(global::UnityEngine.WiiUGamePadButton.BUTTON_PLUS))
 		{
 			this.BackButtonPressed();
 		}

@@ -107,6 +107,7 @@ namespace UnityEngine
 					Component from = pair.Key as Component;
 					if (from == null || from is Transform) continue;
 					CopyFields(from, (Component)pair.Value, map);
+					PlayerLoop.Added((Component)pair.Value);
 				}
 			}
 			finally { PlayerLoop.EndLoad(); }

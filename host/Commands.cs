@@ -21,6 +21,21 @@ public static class Commands
 				if (float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)) PlayerLoop.Run(seconds);
 				else Console.WriteLine("run SECONDS");
 				return true;
+			case "press":
+			case "hold":
+			case "release":
+				WiiUGamePadButton button;
+				if (!Enum.TryParse(arg, out button)) { Console.WriteLine("no such button: " + arg); return true; }
+				WiiUInput.SetButton(button, parts[0] != "release");
+				if (parts[0] == "press")
+				{
+					PlayerLoop.Step();
+					WiiUInput.SetButton(button, false);
+				}
+				return true;
+			case "click":
+				Click(arg);
+				return true;
 			case "show":
 				Show();
 				return true;
@@ -30,8 +45,21 @@ public static class Commands
 		}
 	}
 
+	// an NGUI click on the active object of that name, else the GUILayout button of that text; one frame passes
+	static void Click(string name)
+	{
+		GameObject target = GameObject.Find(name);
+		if (target != null) target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+		else if (GUILayout.shown.Contains(name)) GUILayout.clicked = name;
+		else { Console.WriteLine("nothing to click named " + name); return; }
+		PlayerLoop.Step();
+	}
+
 	static void Show()
 	{
 		Console.WriteLine("scene: " + Application.loadedLevelName);
+		foreach (UILabel label in UnityEngine.Object.FindObjectsOfType(typeof(UILabel)))
+			Console.WriteLine("label " + label.name + ": " + label.text.Replace("\n", " "));
+		foreach (string text in GUILayout.shown) Console.WriteLine("gui: " + text);
 	}
 }

@@ -60,6 +60,6 @@ public static class Commands
 		Console.WriteLine("scene: " + Application.loadedLevelName);
 		foreach (UILabel label in UnityEngine.Object.FindObjectsOfType(typeof(UILabel)))
 			Console.WriteLine("label " + label.name + ": " + label.text.Replace("\n", " "));
-		foreach (string text in GUILayout.shown) Console.WriteLine("gui: " + text);
+		foreach (string text in GUILayout.shown) Console.WriteLine("gui: " + text.Replace("\n", " "));
 	}
 }

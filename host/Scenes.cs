@@ -6,6 +6,7 @@ public static partial class Scenes
 	public static void Register()
 	{
 		PlayerLoop.scenes["Startup"] = BuildStartup;
+		PlayerLoop.scenes["iTween Samples"] = BuildITweenSamples;
 	}
 
 	// a new GameObject under parent

@@ -48,18 +48,25 @@ public static class Commands
 	// an NGUI click on the active object of that name, else the GUILayout button of that text; one frame passes
 	static void Click(string name)
 	{
-		GameObject target = GameObject.Find(name);
+		GameObject target = GameObject.Find(name) ?? GameObject.Find(name + "(Clone)");
 		if (target != null) target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 		else if (GUILayout.shown.Contains(name)) GUILayout.clicked = name;
 		else { Console.WriteLine("nothing to click named " + name); return; }
 		PlayerLoop.Step();
 	}
 
+	// a button's label is named "Label": it goes by its button's name, as `click` takes it
+	static string LabelName(UILabel label)
+	{
+		string name = label.name == "Label" && label.transform.parent != null ? label.transform.parent.name : label.name;
+		return name.Replace("(Clone)", "");
+	}
+
 	static void Show()
 	{
 		Console.WriteLine("scene: " + Application.loadedLevelName);
 		foreach (UILabel label in UnityEngine.Object.FindObjectsOfType(typeof(UILabel)))
-			Console.WriteLine("label " + label.name + ": " + label.text.Replace("\n", " "));
+			Console.WriteLine("label " + LabelName(label) + ": " + label.text.Replace("\n", " "));
 		foreach (string text in GUILayout.shown) Console.WriteLine("gui: " + text.Replace("\n", " "));
 	}
 }

@@ -7,6 +7,8 @@ public static partial class Scenes
 	{
 		PlayerLoop.scenes["Startup"] = BuildStartup;
 		PlayerLoop.scenes["iTween Samples"] = BuildITweenSamples;
+		PlayerLoop.scenes["Initial Firehouse"] = BuildInitialFirehouse;
+		PlayerLoop.scenes["LoadingScene"] = BuildLoadingScene;
 	}
 
 	// a new GameObject under parent

@@ -1218,6 +1218,10 @@ public class FirehouseMainRoomRegion : PlayerSensitiveRegion {
 	private void SetupDownstairsRoom() {
 		GUIManager.Singleton.SpawnFirehouseMainRoomUI();
 		UpdateHazardDisplays();
+		
+		foreach(string buttonName in new string[] { "UI Missions Button", "UI Store Button", "UI Run Button" }) {
+			GameObject.Find(buttonName).GetComponent<UIButtonMessage>().target = gameObject;
+		}
 	}
 	
 	private bool IsUpstairsRoomSetup() {

@@ -1,0 +1,330 @@
+// What several scenes hold: the managers, the UI root with its pools, the runner, and small building helpers.
+using UnityEngine;
+
+public static partial class Scenes
+{
+	// zone scene, description key, lowest and highest hazard level (ZoneListManager's table)
+	public static readonly string[] zoneScenes = { "Cozy Cottage", "Burning Warehouse", "Skyscraper Inferno" };
+	static readonly string[] zoneDescs = { "ID_ZONE_01", "ID_ZONE_05", "ID_ZONE_10" };
+	static readonly int[] zoneMins = { 1, 4, 8 };
+	static readonly int[] zoneMaxs = { 3, 7, 10 };
+
+	// an inactive object kept out of the scene, for pools and Instantiate
+	static GameObject Prefab(string name)
+	{
+		GameObject go = Make(name);
+		PlayerLoop.MakePrefab(go);
+		return go;
+	}
+
+	static SpawnPool Pool(string name, params GameObject[] prefabs)
+	{
+		SpawnPool pool = Make(name + " Pool").AddComponent<SpawnPool>();
+		pool.poolName = name;
+		foreach (GameObject prefab in prefabs) pool.AddPrefab(prefab.transform);
+		return pool;
+	}
+
+	static AudioClip Sound(string name, float length = 0.5f)
+	{
+		AudioClip clip = new AudioClip();
+		clip.name = name;
+		clip.length = length;
+		return clip;
+	}
+
+	// an Animation with blank clips of one second (looping ones loop)
+	static Animation Clips(GameObject go, string[] once, params string[] looping)
+	{
+		Animation anim = go.AddComponent<Animation>();
+		foreach (string name in once) anim.AddClip(Clip(name, WrapMode.Once), name);
+		foreach (string name in looping) anim.AddClip(Clip(name, WrapMode.Loop), name);
+		return anim;
+	}
+
+	static AnimationClip Clip(string name, WrapMode mode)
+	{
+		AnimationClip clip = new AnimationClip();
+		clip.name = name;
+		clip.length = 1f;
+		clip.wrapMode = mode;
+		return clip;
+	}
+
+	static UILabel Label(string name, GameObject parent, string text = "")
+	{
+		UILabel label = Make(name, parent).AddComponent<UILabel>();
+		label.text = text;
+		return label;
+	}
+
+	// an NGUI button with a label "Label" that sends functionName to target
+	static UIButtonMessage Button(string name, GameObject parent, string functionName, GameObject target = null)
+	{
+		GameObject button = Make(name, parent);
+		Label("Label", button, name);
+		button.AddComponent<BoxCollider>().isTrigger = true;
+		UIButtonMessage message = button.AddComponent<UIButtonMessage>();
+		message.functionName = functionName;
+		message.target = target;
+		return message;
+	}
+
+	// a firehouse or store button: a prefab whose click sends its message after a short delay
+	static GameObject DelayedButton(string name)
+	{
+		GameObject button = Prefab(name);
+		Label("Label", button, name);
+		button.AddComponent<UIButtonDelayedMessage>();
+		return button;
+	}
+
+	static BoxCollider Box(GameObject go, Vector3 center, Vector3 size, bool trigger = false)
+	{
+		BoxCollider box = go.AddComponent<BoxCollider>();
+		box.center = center;
+		box.size = size;
+		box.isTrigger = trigger;
+		return box;
+	}
+
+	// the managers every game scene holds; the hub plays its own music
+	public static void BuildManagers(bool hub)
+	{
+		GameObject managers = Make("Managers");
+		managers.AddComponent<GlobalManagers>();
+		managers.AddComponent<SocialManager>();
+		managers.AddComponent<MissionManager>();
+		managers.AddComponent<LanguageManager>();
+		managers.AddComponent<IAPManager>();
+		managers.AddComponent<GamePadScreenToTV>();
+		BuildGameManagers(managers);
+
+		MusicManager music = managers.AddComponent<MusicManager>();
+		music.audioSourceComp = managers.AddComponent<AudioSource>();
+		music.audioSourceComp.loop = true;
+		music.readyFireGoMusic = Sound("Ready Fire Go", 60);
+		music.idyllicMusic = Sound("Idyllic", 60);
+		music.kittiesOnBurningRooftopsMusic = Sound("Kitties On Burning Rooftops", 60);
+		music.kittiesUndergroundMusic = Sound("Kitties Underground", 60);
+		music.jonesInvulnerableMusic = Sound("Jones Invulnerable", 60);
+		music.defaultMusicOverride = hub;
+		music.defaultMusic = MusicManager.MusicTracks.Idyllic;
+
+		Make("Metrics").AddComponent<MetricsManager>();
+		Make("Localization").AddComponent<Localization>();
+	}
+
+	// the managers DebugOnlySingletonManager brings to a scene opened on its own
+	static void BuildGameManagers(GameObject managers)
+	{
+		managers.AddComponent<GameStateManager>();
+		managers.AddComponent<PerformanceManager>();
+		managers.AddComponent<ScoreManager>();
+
+		HazardManager hazard = managers.AddComponent<HazardManager>();
+		for (int i = 0; i < HazardManager.numHazardLevels; i++)
+		{
+			hazard.startSpeeds[i] = 8f + i;
+			hazard.endSpeeds[i] = 11f + 1.5f * i;
+			hazard.spawnChanceScalars[i] = 0.5f + 0.05f * i;
+			hazard.hazardSpawnTiers[i] = 1 + i * 3 / HazardManager.numHazardLevels;
+			hazard.levelLengths[i] = 30f + 5f * i;
+		}
+
+		ZoneListManager zones = managers.AddComponent<ZoneListManager>();
+		zones.initialLoadingScene = "LoadingScene";
+		zones.initialFirehouseScene = "Initial Firehouse";
+		zones.zoneSceneNames = zoneScenes;
+		zones.zoneDescNames = zoneDescs;
+		zones.zoneMinHazardLevels = zoneMins;
+		zones.zoneMaxHazardLevels = zoneMaxs;
+
+		KittyManager kitties = managers.AddComponent<KittyManager>();
+		kitties.kittyTypes = kittyTypes;
+
+		GUIManager gui = managers.AddComponent<GUIManager>();
+		gui.menuDisabledSound = Sound("Menu Disabled");
+		gui.healthBarPool = "Health Bar";
+		gui.healthBarRedPipType = "Red Pip";
+		gui.healthBarGrayPipType = "Gray Pip";
+		gui.fadeToBlackAnchorPrefab = Fade("Fade To Black", Color.clear, Color.black);
+		gui.fadeFromBlackAnchorPrefab = Fade("Fade From Black", Color.black, Color.clear);
+		gui.fadeFromBlackAnchorPrefab.GetComponent<FadeScreenHandler>().colorTween.callWhenFinished = "FadeInFinished";
+	}
+
+	// a full-screen texture whose colour tweens over a second; its receiver is the fade itself until GUIManager sets one
+	static GameObject Fade(string name, Color from, Color to)
+	{
+		GameObject fade = Prefab(name);
+		fade.AddComponent<UITexture>().color = from;
+		TweenColor tween = fade.AddComponent<TweenColor>();
+		tween.from = from;
+		tween.to = to;
+		tween.eventReceiver = fade;
+		fade.AddComponent<FadeScreenHandler>().colorTween = tween;
+		return fade;
+	}
+
+	static readonly string[] kittyTypes = { "Tabby Kitty", "Black Kitty", "White Kitty" };
+
+	// "UIRoot" with the loading screen, the NGUI camera and the pools of the UI and the kitties
+	public static GameObject BuildUI()
+	{
+		GameObject root = BuildUIRoot();
+		root.AddComponent<UIRoot>();
+		GameObject camera = Make("UI Camera", root);
+		camera.layer = LayerMask.NameToLayer("NGUI");
+		camera.AddComponent<Camera>().cullingMask = 1 << camera.layer;
+		camera.AddComponent<UICamera>();
+
+		Pool("UI", Prefab("Empty UI"), GameUI(), MainRoomUI(), ShopUI(), ChoiceHallwayUI());
+		Pool("Health Bar", Prefab("Red Pip"), Prefab("Gray Pip"));
+		Pool("Kitties", KittyPrefabs());
+		return root;
+	}
+
+	static GameObject GameUI()
+	{
+		GameObject ui = Prefab("Game UI");
+		Make("UI Health Bar Panel", ui).AddComponent<UIPanel>();
+		Label("UI Kitty Conga Counter Label", ui);
+		Label("UI FPS Label", ui);
+		JumpSlideButton(Button("UI Jump Button", ui, "TriggerJump"), "TriggerJump", "TriggerSlide", "JUMP", "SLIDE");
+		JumpSlideButton(Button("UI Slide Button", ui, "TriggerSlide"), "TriggerSlide", "TriggerJump", "SLIDE", "JUMP");
+		return ui;
+	}
+
+	static void JumpSlideButton(UIButtonMessage button, string message, string reversedMessage, string text, string reversedText)
+	{
+		JumpSlideButtonHandler handler = button.gameObject.AddComponent<JumpSlideButtonHandler>();
+		handler.buttonMessageComp = button;
+		handler.buttonLabelComp = button.transform.FindChild("Label").GetComponent<UILabel>();
+		handler.buttonVisualObj = Make("Visual", button.gameObject);
+		handler.normalInputMessage = message;
+		handler.reversedInputMessage = reversedMessage;
+		handler.normalInputLabel = text;
+		handler.reversedInputLabel = reversedText;
+	}
+
+	// the hub's buttons: they send their message to the firehouse region
+	static GameObject MainRoomUI()
+	{
+		GameObject ui = Prefab("Firehouse Main Room UI");
+		Button("UI Missions Button", ui, "ShowJustMissions");
+		Button("UI Store Button", ui, "GoUpstairs");
+		Button("UI Run Button", ui, "GoToChoiceHallway");
+		return ui;
+	}
+
+	static GameObject ShopUI()
+	{
+		GameObject ui = Prefab("Firehouse Shop UI");
+		Button("UI Pole Button 1", ui, "GoDownstairs");
+		Button("UI Pole Button 2", ui, "GoDownstairs");
+		return ui;
+	}
+
+	static GameObject ChoiceHallwayUI()
+	{
+		GameObject ui = Prefab("Choice Hallway UI");
+		Button("UI Return To Main Room Button", ui, "GoBackToMainRoom");
+		Button("UI Door 1 Button", ui, "GoToDoor1");
+		Button("UI Door 2 Button", ui, "GoToDoor2");
+		Button("UI Door 3 Button", ui, "GoToDoor3");
+		return ui;
+	}
+
+	// the kitty types and the golden kitty: pickups that idle, run and get rescued
+	static GameObject[] KittyPrefabs()
+	{
+		GameObject[] prefabs = new GameObject[kittyTypes.Length + 1];
+		for (int i = 0; i < prefabs.Length; i++)
+		{
+			GameObject kitty = Prefab(i < kittyTypes.Length ? kittyTypes[i] : "Golden Kitty");
+			KittyPickup pickup = kitty.AddComponent<KittyPickup>();
+			pickup.rescueSounds = new[] { Sound("Meow") };
+			if (i == kittyTypes.Length)
+			{
+				pickup.kittyPointValue = 0;
+				pickup.goldenKittyPointValue = 1;
+			}
+			IdlingKittyAnimation idle = kitty.AddComponent<IdlingKittyAnimation>();
+			idle.idleAnimations = new[] { "Idle 1", "Idle 2" };
+			idle.expectantAnimation = "Expectant";
+			idle.celebrationAnimation = "Celebration";
+			idle.sadAnimation = "Sad";
+			idle.meshAnimComp = Clips(kitty, new[] { "Idle 1", "Idle 2", "Expectant", "Celebration", "Sad" }, "Running", "Pickup");
+			Box(kitty, new Vector3(0, 0.5f, 0), Vector3.one, true);
+			prefabs[i] = kitty;
+		}
+		return prefabs;
+	}
+
+	// the runner, named and tagged "Player", standing at position
+	public static GameObject BuildRunner(Vector3 position)
+	{
+		GameObject player = Make("Player");
+		player.tag = "Player";
+		player.transform.position = position;
+		CharacterController controller = player.AddComponent<CharacterController>();
+		controller.center = new Vector3(0, 1, 0);
+		controller.radius = 0.5f;
+		controller.height = 2f;
+		SideScrollingRunnerMovement movement = player.AddComponent<SideScrollingRunnerMovement>();
+		SideScrollingRunnerPlayerAI ai = player.AddComponent<SideScrollingRunnerPlayerAI>();
+		SideScrollingRunnerAnimation anim = player.AddComponent<SideScrollingRunnerAnimation>();
+		anim.jumpSound = Sound("Jump");
+		anim.landSound = Sound("Land");
+		anim.footstepSound = Sound("Footstep");
+		anim.slideSound = Sound("Slide");
+		anim.painSound = Sound("Pain");
+		anim.deathSound = Sound("Death");
+		RunnerSoul soul = player.AddComponent<RunnerSoul>();
+		soul.sideScrollingRunnerMovementComp = movement;
+		soul.sideScrollingRunnerPlayerAIComp = ai;
+		KittyCongaLineAI conga = player.AddComponent<KittyCongaLineAI>();
+		player.AddComponent<PickupListener>().congaLineComp = conga;
+		player.AddComponent<AudioSource>();
+		player.AddComponent<CameraController>();
+
+		GameObject head = Make("Head Space", player);
+		Box(head, new Vector3(0, 2.5f, 0), new Vector3(0.8f, 1f, 0.8f), true);
+		head.AddComponent<RigidProximityMonitor>();
+		GameObject smash = Make("Smashable Detector", player);
+		Box(smash, new Vector3(0, 1f, 1f), new Vector3(0.8f, 1.8f, 1f), true);
+		smash.AddComponent<SmashableProximityMonitor>();
+
+		GameObject mesh = Make("Mesh", player);
+		Animation meshAnim = Clips(mesh, new[] { "Jump", "Land", "Pained Rebound", "Dead", "Sliding Intro", "Sliding Outro",
+			"Dive Into Firehouse", "Run Up Firehouse Stairs", "Slide Down Firehouse Pole",
+			"Run From Firehouse Main Room To Choice Hallway", "Run From Choice Hallway To Firehouse Main Room",
+			"Rescued By Kitties After Death", "Jump To Looking At Screen", "Jump From Looking At Screen" },
+			"Running", "Idling", "Falling", "Sliding Loop", "Running Hands");
+		AnimationClip running = Clip("Running", WrapMode.Loop);
+		running.AddEvent(FootEvent(0.25f));
+		running.AddEvent(FootEvent(0.75f));
+		meshAnim.AddClip(running, "Running");
+		mesh.AddComponent<SideScrollingRunnerAnimationEvents>();
+		Make("Animated Center", mesh).transform.localPosition = new Vector3(0, 1, 0);
+		return player;
+	}
+
+	static AnimationEvent FootEvent(float time)
+	{
+		AnimationEvent e = new AnimationEvent();
+		e.functionName = "FootstepEffect";
+		e.time = time;
+		return e;
+	}
+
+	// the camera that films the game
+	static GameObject BuildMainCamera(Vector3 position)
+	{
+		GameObject camera = Make("Main Camera");
+		camera.tag = "MainCamera";
+		camera.transform.position = position;
+		camera.AddComponent<Camera>().cullingMask = ~(1 << LayerMask.NameToLayer("NGUI"));
+		return camera;
+	}
+}

@@ -254,7 +254,7 @@ public static partial class Scenes
 			idle.expectantAnimation = "Expectant";
 			idle.celebrationAnimation = "Celebration";
 			idle.sadAnimation = "Sad";
-			idle.meshAnimComp = Clips(kitty, new[] { "Idle 1", "Idle 2", "Expectant", "Celebration", "Sad" }, "Running", "Pickup");
+			idle.meshAnimComp = Clips(kitty, new[] { "Expectant", "Celebration", "Sad" }, "Idle 1", "Idle 2", "Running", "Pickup");
 			Box(kitty, new Vector3(0, 0.5f, 0), Vector3.one, true);
 			prefabs[i] = kitty;
 		}

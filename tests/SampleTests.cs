@@ -19,7 +19,7 @@ public class SampleTests
 		Play.Run(0.3f);
 		Assert.Equal(0f, Quaternion.Angle(rotator.rotation, Quaternion.identity), 0);
 
-		Assert.True(Commands.Execute("click http://itween.pixelplacement.com"));
+		Play.Do("click http://itween.pixelplacement.com");
 		Assert.Contains("Opening URL http://itween.pixelplacement.com", Play.Log);
 	}
 }

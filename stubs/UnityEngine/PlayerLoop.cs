@@ -237,6 +237,7 @@ namespace UnityEngine
 			loading = 0;
 			Time.Reset();
 			PlayerPrefs.Reload();
+			WiiUCore.homeMenuEnabled = true;
 		}
 	}
 }

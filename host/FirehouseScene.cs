@@ -138,7 +138,7 @@ public static partial class Scenes
 		window = Prefab("End Of Level Window");
 		EndOfLevelWindowElementHandler end = window.AddComponent<EndOfLevelWindowElementHandler>();
 		end.titleLabel = Label("Title", window);
-		end.descLabel = Label("Description", window);
+		end.textLabel = Label("Description", window);
 		end.hazardBonusLabel = Label("Hazard Bonus", window);
 		end.KEarnedLabel = Label("K Earned", window);
 		end.GKEarnedLabel = Label("GK Earned", window);

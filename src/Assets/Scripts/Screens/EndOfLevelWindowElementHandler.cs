@@ -1,62 +1,16 @@
 using UnityEngine;
 
-public class EndOfLevelWindowElementHandler : MonoBehaviour {
-	public const float DotDotDotTime = .3f; // Seconds between each added dot
-	public const int DotDotDotMax = 3;
-	
+// The end-of-level window: a text window (its text is the description) with a title and the score
+public class EndOfLevelWindowElementHandler : TextWindowElementHandler {
 	// ==============================
 	// INSPECTOR-SET VARIABLES
 
 	public UILabel titleLabel;
-	public UILabel descLabel;
 	
 	// Score displays
 	public UILabel hazardBonusLabel;
 	public UILabel KEarnedLabel;
 	public UILabel GKEarnedLabel;
-	
-	
-	// Global variables
-	string desc = string.Empty;
-	
-	bool isDescDotDotDot = false;
-	int numDots = 0;
-	float timeToNextDot = 0;
-	
-	float lastRealTime;
-	
-
-	// ==============================
-	// UNITY FUNCTIONS
-	
-	void Update() {
-		if(lastRealTime == 0) {
-			lastRealTime = Time.realtimeSinceStartup;
-			}
-		
-		float timeDiff = Time.realtimeSinceStartup - lastRealTime;
-		lastRealTime = Time.realtimeSinceStartup;
-		
-		if(!isDescDotDotDot) {
-			return;
-			}
-		
-		timeToNextDot -= timeDiff;
-		if(timeToNextDot <= 0) {
-			timeToNextDot = DotDotDotTime;
-			numDots = (numDots + 1) % (DotDotDotMax + 1);
-			
-			ShowDesc();
-			}
-	}
-	
-	
-	// =========================
-	// INTERNAL FUNCTIONS
-	
-	void ShowDesc() {
-		descLabel.text = desc + (isDescDotDotDot ? new string('.', numDots) : string.Empty);
-	}
 	
 	
 	// =========================
@@ -67,15 +21,11 @@ public class EndOfLevelWindowElementHandler : MonoBehaviour {
 	}
 	
 	public void SetDesc(string newDesc) {
-		desc = newDesc;
-		ShowDesc();
+		SetText(newDesc);
 	}
 	
 	public void SetDescDotDotDot(bool newVal) {
-		isDescDotDotDot = newVal;
-		numDots = 0;
-		timeToNextDot = DotDotDotTime;
-		ShowDesc();
+		SetDotDotDot(newVal);
 	}
 	
 	// The window opens with no score (all 0); the firehouse sets it once counted

@@ -102,6 +102,7 @@ public static partial class Scenes
 		}
 		region.mainRoomIldingKittiesGroup = kitties;
 		region.mainRoomScreenHandlerComp = MainRoomScreen(tile, kitties);
+		region.storeScreenHandlerComp = StoreScreen(tile, region);
 		return tile;
 	}
 
@@ -173,6 +174,47 @@ public static partial class Scenes
 		card.soundPerTick = Sound("Tick", 0.1f);
 		screen.missionProgressElementPrefab = window;
 		return screen;
+	}
+
+	// the store's screen upstairs: panel, currency labels and button, the kitty at the counter, the door the region
+	// opens, and the buttons and windows the store spawns (the prices are the script's own)
+	static StoreScreenHandler StoreScreen(GameObject tile, FirehouseMainRoomRegion region)
+	{
+		GameObject screenObj = Marker("Store Screen", tile, new Vector3(0, 5, 8));
+		StoreScreenHandler store = screenObj.AddComponent<StoreScreenHandler>();
+		store.mainRoomRegionReference = region;
+		store.storeScreenPanelReference = Make("Store Screen Panel", screenObj).AddComponent<UIPanel>();
+		store.storeScreenConsoleLabelReference = Label("Store Console Label", screenObj);
+		store.storeGKLabelReference = Label("Store GK Label", screenObj);
+		store.storeKLabelInstance = Label("Store K Label", screenObj);
+		store.storeCurrencyButtonReference = Make("Store Currency Button", screenObj).AddComponent<UIButtonDelayedMessage>();
+		store.storeKittyReference = Marker("Store Kitty", tile, new Vector3(3, 5, 8));
+		IdlingStoreKittyAnimation kitty = store.storeKittyReference.AddComponent<IdlingStoreKittyAnimation>();
+		kitty.idleAnimations = new[] { "Idle 1", "Idle 2" };
+		kitty.expectantAnimation = "Expectant";
+		kitty.celebrationAnimation = "Celebration";
+		kitty.sadAnimation = "Sad";
+		kitty.meshAnimComp = Clips(kitty.gameObject, new[] { "Expectant", "Celebration", "Sad" }, "Idle 1", "Idle 2");
+		FireDoor(Make("Store Screen Door", screenObj));
+		store.UIStore2x6GreenButtonPrefab = StoreButton2x6("Store 2x6 Green Button");
+		store.UIStore2x6GoldButtonPrefab = StoreButton2x6("Store 2x6 Gold Button");
+		store.UIStore4x6GreenButtonPrefab = DelayedButton("Store 4x6 Green Button");
+		store.UIStoreBackButtonPrefab = DelayedButton("Store Back Button");
+		store.UIStoreLeftButtonPrefab = DelayedButton("Store Left Button");
+		store.UIStoreRightButtonPrefab = DelayedButton("Store Right Button");
+		GameObject window = Prefab("Store Buy Window");
+		foreach (string label in new[] { "Item Name Label", "Item General Description Label", "Item Rank Description Label", "Item Cost Label", "Item Discount Label" })
+			Label(label, window);
+		store.UIStoreBuyWindowPrefab = window;
+		return store;
+	}
+
+	// a category or item button: its name on "Label", its rank on "Sub Label"
+	static GameObject StoreButton2x6(string name)
+	{
+		GameObject button = DelayedButton(name);
+		Label("Sub Label", button);
+		return button;
 	}
 
 	// the hallway behind the firehouse, where the run to the next zone starts

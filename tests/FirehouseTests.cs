@@ -17,9 +17,9 @@ public class FirehouseTests
 		Assert.Equal("HAZARD LEVEL\n1", Play.Text("Main Room Hazard Label"));
 		Assert.Equal("HAZARD LEVEL\n1", Play.Text("Store Hazard Label"));
 		Assert.Equal(4f, GameObject.Find("Run Button Screen").transform.FindChild("Mesh").localPosition.y, 2);
-		IdlingKittyAnimation[] kitties = Play.All<IdlingKittyAnimation>();
-		Assert.Equal(2, kitties.Length);
-		Assert.All(kitties, k => Assert.True(k.meshAnimComp.isPlaying));
+		HazardGatedIdlingKittySpawner[] spawners = Play.All<HazardGatedIdlingKittySpawner>();
+		Assert.Equal(2, Array.FindAll(spawners, s => s.SpawnedObject != null).Length);
+		Assert.All(Array.FindAll(spawners, s => s.SpawnedObject != null), s => Assert.True(s.SpawnedObject.GetComponent<IdlingKittyAnimation>().meshAnimComp.isPlaying));
 		Assert.Equal("Idyllic", MusicManager.Singleton.audioSourceComp.clip.name);
 		Assert.True(MusicManager.Singleton.audioSourceComp.isPlaying);
 	}

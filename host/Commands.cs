@@ -1,4 +1,4 @@
-// The host's typed commands, one a line: run, press, hold, release, click, show, quit.
+// The host's typed commands, one a line: run, press, hold, release, click, suspend, show, quit.
 using System;
 using System.Globalization;
 using UnityEngine;
@@ -36,6 +36,9 @@ public static class Commands
 			case "click":
 				Click(arg);
 				return true;
+			case "suspend":
+				Suspend();
+				return true;
 			case "show":
 				Show();
 				return true;
@@ -52,6 +55,15 @@ public static class Commands
 		if (target != null) target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 		else if (GUILayout.shown.Contains(name)) GUILayout.clicked = name;
 		else { Console.WriteLine("nothing to click named " + name); return; }
+		PlayerLoop.Step();
+	}
+
+	// the HOME button: the game is suspended while the HOME menu shows, then resumes; one frame passes
+	static void Suspend()
+	{
+		if (!WiiUCore.homeMenuEnabled) { Console.WriteLine("the HOME menu is disabled"); return; }
+		PlayerLoop.SendToAll("OnApplicationPause", true);
+		PlayerLoop.SendToAll("OnApplicationPause", false);
 		PlayerLoop.Step();
 	}
 

@@ -151,6 +151,8 @@ public static partial class Scenes
 		gui.fadeToBlackAnchorPrefab = Fade("Fade To Black", Color.clear, Color.black);
 		gui.fadeFromBlackAnchorPrefab = Fade("Fade From Black", Color.black, Color.clear);
 		gui.fadeFromBlackAnchorPrefab.GetComponent<FadeScreenHandler>().colorTween.callWhenFinished = "FadeInFinished";
+		gui.livesDisplayAnchorPrefab = LivesDisplay();
+		gui.continueScreenAnchorSetPrefab = ContinueScreen();
 	}
 
 	// a full-screen texture whose colour tweens over a second; its receiver is the fade itself until GUIManager sets one
@@ -178,8 +180,8 @@ public static partial class Scenes
 		camera.AddComponent<Camera>().cullingMask = 1 << camera.layer;
 		camera.AddComponent<UICamera>();
 
-		Pool("UI", Prefab("Empty UI"), GameUI(), MainRoomUI(), ShopUI(), ChoiceHallwayUI());
-		Pool("Health Bar", Prefab("Red Pip"), Prefab("Gray Pip"));
+		Pool("UI", Prefab("Empty UI"), GameUI(), MainRoomUI(), ShopUI(), ChoiceHallwayUI(), PauseScreenUI());
+		Pool("Health Bar", Pip("Red Pip", Color.red), Pip("Gray Pip", new Color(0.5f, 0.5f, 0.5f, 1f)));
 		Pool("Kitties", KittyPrefabs());
 		return root;
 	}
@@ -192,7 +194,15 @@ public static partial class Scenes
 		Label("UI FPS Label", ui);
 		JumpSlideButton(Button("UI Jump Button", ui, "TriggerJump"), "TriggerJump", "TriggerSlide", "JUMP", "SLIDE");
 		JumpSlideButton(Button("UI Slide Button", ui, "TriggerSlide"), "TriggerSlide", "TriggerJump", "SLIDE", "JUMP");
+		Button("UI Pause Button", ui, "OpenPauseScreen").gameObject.AddComponent<PauseButtonHandler>();
 		return ui;
+	}
+
+	static GameObject Pip(string name, Color color)
+	{
+		GameObject pip = Prefab(name);
+		pip.AddComponent<UITexture>().color = color;
+		return pip;
 	}
 
 	static void JumpSlideButton(UIButtonMessage button, string message, string reversedMessage, string text, string reversedText)
@@ -200,11 +210,109 @@ public static partial class Scenes
 		JumpSlideButtonHandler handler = button.gameObject.AddComponent<JumpSlideButtonHandler>();
 		handler.buttonMessageComp = button;
 		handler.buttonLabelComp = button.transform.FindChild("Label").GetComponent<UILabel>();
-		handler.buttonVisualObj = Make("Visual", button.gameObject);
+		handler.buttonVisualObj = handler.buttonLabelComp.gameObject;
 		handler.normalInputMessage = message;
 		handler.reversedInputMessage = reversedMessage;
 		handler.normalInputLabel = text;
 		handler.reversedInputLabel = reversedText;
+	}
+
+	// a screen that slides in from below on real time; its receiver is the screen itself
+	static TweenPosition SlideIn(GameObject screen, float duration)
+	{
+		TweenPosition tween = screen.AddComponent<TweenPosition>();
+		tween.from = new Vector3(0, -720, 0);
+		tween.duration = duration;
+		tween.method = UITweener.Method.EaseInOut;
+		tween.eventReceiver = screen;
+		return tween;
+	}
+
+	// the pause menu: options (volumes, input checkboxes, resets), language and extras panels, and their tabs
+	static GameObject PauseScreenUI()
+	{
+		GameObject ui = Prefab("Pause Screen Desktop UI");
+		PauseScreenHandler pause = ui.AddComponent<PauseScreenHandler>();
+		pause.screenTween = SlideIn(ui, 0.3f);
+		pause.swoopInSound = Sound("Swoop In");
+		pause.swoopOutSound = Sound("Swoop Out");
+		Button("Close Button", ui, "ClosePauseScreen", ui);
+		Button("Options Button", ui, "ShowOptionsPanel", ui);
+		Button("Language Button", ui, "ShowLanguagePanel", ui);
+		Button("Extras Button", ui, "ShowExtrasPanel", ui);
+
+		pause.optionsPanel = Make("Options Panel", ui).AddComponent<UIPanel>();
+		GameObject panel = pause.optionsPanel.gameObject;
+		pause.musicVolumeSlider = Slider("Music Volume Slider", panel, ui, "OnMusicVolumeChanged");
+		pause.soundsVolumeSlider = Slider("Sounds Volume Slider", panel, ui, "OnSoundsVolumeChanged");
+		pause.inputButtonsVisibleCheckbox = Checkbox("Buttons Visible Checkbox", panel, ui, "OnInputButtonsVisibleChanged");
+		pause.reverseInputsCheckbox = Checkbox("Reverse Inputs Checkbox", panel, ui, "OnReverseInputsChanged");
+		Button("Reset Hazard Level Button", panel, "ResetHazardLevel", ui);
+		Button("Reset Progress Button", panel, "ResetPlayerProgress", ui);
+
+		pause.languagePanel = Make("Language Panel", ui).AddComponent<UIPanel>();
+		panel = pause.languagePanel.gameObject;
+		Button("English Button", panel, "OnEnglishButtonPressed", ui);
+		Button("German Button", panel, "OnGermanButtonPressed", ui);
+		Button("French Button", panel, "OnFrenchButtonPressed", ui);
+
+		pause.extrasPanel = Make("Extras Panel", ui).AddComponent<UIPanel>();
+		panel = pause.extrasPanel.gameObject;
+		Button("Email Button", panel, "OnEmailButtonPressed", ui);
+		Button("Facebook Button", panel, "OnFacebookButtonPressed", ui);
+		Button("Twitter Button", panel, "OnTwitterButtonPressed", ui);
+		Button("Leaderboards Button", panel, "OnLeaderboardsButtonPressed", ui);
+		Button("Restore Purchases Button", panel, "OnRestorePurchasesButtonPressed", ui);
+		Button("Rate Button", panel, "OnRateButtonPressed", ui);
+		Button("Quit Button", panel, "OnQuitButtonPressed", ui);
+		return ui;
+	}
+
+	static UISlider Slider(string name, GameObject parent, GameObject receiver, string functionName)
+	{
+		UISlider slider = Make(name, parent).AddComponent<UISlider>();
+		slider.eventReceiver = receiver;
+		slider.functionName = functionName;
+		return slider;
+	}
+
+	// a click toggles it
+	static UICheckbox Checkbox(string name, GameObject parent, GameObject receiver, string functionName)
+	{
+		GameObject box = Make(name, parent);
+		box.AddComponent<BoxCollider>().isTrigger = true;
+		UICheckbox check = box.AddComponent<UICheckbox>();
+		check.eventReceiver = receiver;
+		check.functionName = functionName;
+		return check;
+	}
+
+	// "N LIVES", sliding in after a death
+	static GameObject LivesDisplay()
+	{
+		GameObject display = Prefab("Lives Display");
+		LivesDisplayHandler lives = display.AddComponent<LivesDisplayHandler>();
+		lives.screenTween = SlideIn(display, 0.5f);
+		lives.livesDisplayLabel = Label("Lives Label", display);
+		lives.livesReductionSound = Sound("Lives Reduction");
+		return display;
+	}
+
+	// the countdown to continue for GK, with its confirm and cancel buttons
+	static GameObject ContinueScreen()
+	{
+		GameObject screen = Prefab("Continue Screen");
+		ContinueScreenHandler handler = screen.AddComponent<ContinueScreenHandler>();
+		handler.continueCountdownTween = SlideIn(screen, ContinueScreenHandler.TimeToHideContinueScreen);
+		handler.confirmButtonObj = Button("Continue Confirm Button", screen, "ConfirmContinue", screen).gameObject;
+		handler.cancelButtonObj = Button("Continue Cancel Button", screen, "CancelContinue", screen).gameObject;
+		handler.continueButtonLabel = handler.confirmButtonObj.GetComponentInChildren<UILabel>();
+		handler.continueCountdownLabel = Label("Continue Countdown", screen);
+		handler.continuePriceLabel = Label("Continue Price", screen);
+		handler.continueStartSound = Sound("Continue Start");
+		handler.continueDigitSound = Sound("Continue Digit", 0.2f);
+		handler.continueConfirmSound = Sound("Continue Confirm");
+		return screen;
 	}
 
 	// the hub's buttons: they send their message to the firehouse region

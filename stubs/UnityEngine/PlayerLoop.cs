@@ -144,9 +144,10 @@ namespace UnityEngine
 			behaviours.Remove(c);
 		}
 
-		// runs one frame of 1/60 s of game time
-		public static void Step()
+		// runs one frame of 1/60 s of game time, or one as long as a slower machine's frame
+		public static void Step(float seconds = FrameTime)
 		{
+			Time.frame = seconds;
 			foreach (Component c in ActiveBehaviours())
 			{
 				if (c.started || !((Behaviour)c).enabledFlag) continue;
@@ -160,6 +161,7 @@ namespace UnityEngine
 			Call("OnGUI");
 			EndOfFrame();
 			Time.Advance();
+			Time.frame = FrameTime;
 		}
 
 		public static void Run(float seconds)

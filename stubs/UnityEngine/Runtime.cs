@@ -10,8 +10,9 @@ namespace UnityEngine
 	public static class Time
 	{
 		static float scale = 1f;
+		internal static float frame = PlayerLoop.FrameTime;
 		public static float time { get; private set; }
-		public static float deltaTime { get { return PlayerLoop.FrameTime * scale; } }
+		public static float deltaTime { get { return frame * scale; } }
 		public static float realtimeSinceStartup { get; private set; }
 		public static int frameCount { get; private set; }
 		public static float timeScale
@@ -23,7 +24,7 @@ namespace UnityEngine
 		internal static void Advance()
 		{
 			time += deltaTime;
-			realtimeSinceStartup += PlayerLoop.FrameTime;
+			realtimeSinceStartup += frame;
 			frameCount++;
 		}
 		internal static void Reset() { time = 0; realtimeSinceStartup = 0; frameCount = 0; scale = 1f; }

@@ -1,0 +1,307 @@
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+// The game UI, the pause menu and what follows a death, from the hub "Initial Firehouse".
+// Zone scenes come with their own issue: where a job needs one, GUIManager.SpawnGameUI() puts the game UI up
+// in the hub at rest, as a zone's GUIManager does on its first frame.
+public class GameUITests
+{
+	static bool Shown(string name) { return GameObject.Find(name) != null; }
+
+	static bool Paused { get { return GUIManager.Singleton.IsPauseScreenUIActive(); } }
+
+	static bool Sounded(string clip) { return Play.All<AudioSource>().Any(s => s.name == "One shot audio" && s.clip.name == clip); }
+
+	static void Hub(Action setup = null)
+	{
+		Play.Start("Initial Firehouse", () => { Play.Returning(); if (setup != null) setup(); });
+		Play.Run(3f);
+	}
+
+	// the hub at rest with the pause menu open
+	static void PauseInTheHub(Action setup = null)
+	{
+		Hub(setup);
+		Play.Do("press BUTTON_PLUS");
+		Play.Run(0.5f);
+	}
+
+	// the pause menu's reset of the hazard level, then the lives display down to the continue screen
+	static void DieOnTheLastLife(Action setup = null)
+	{
+		PauseInTheHub(setup);
+		Play.Do("click Reset Hazard Level Button");
+		Play.Run(3.2f);
+	}
+
+	// the pips under the health bar panel, left to right: 'R' red, 'G' gray
+	static string Pips()
+	{
+		Transform panel = GameObject.Find("UI Health Bar Panel").transform;
+		return new string(panel.Cast<Transform>().Where(p => p.gameObject.activeSelf).OrderBy(p => p.localPosition.x).Select(p => p.name[0]).ToArray());
+	}
+
+	[Fact]
+	public void TheGameUIShowsFullHealthAndTheButtonsAsTheOptionsSay()
+	{
+		Play.Start("Initial Firehouse", () => { Play.Returning(); PlayerPrefs.SetInt("IsInputReversed", 1); });
+		PlayerLoop.Step();
+		Assert.Equal("RR", Pips());
+		JumpSlideButtonHandler jump = GameObject.Find("UI Jump Button").GetComponent<JumpSlideButtonHandler>();
+		Assert.Equal("TriggerSlide", jump.buttonMessageComp.functionName);
+		Assert.Equal("Player", jump.buttonMessageComp.target.name);
+		Assert.Equal("SLIDE", jump.buttonLabelComp.text);
+		Assert.False(jump.buttonVisualObj.activeSelf);
+	}
+
+	[Fact]
+	public void PlusPausesTheHubAndPlusAgainGoesOn()
+	{
+		PauseInTheHub();
+		Assert.True(Paused);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.True(Shown("Options Panel") && !Shown("Language Panel") && !Shown("UI Run Button"));
+		Play.Do("press BUTTON_PLUS");
+		Play.Run(0.5f);
+		Assert.False(Paused);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.True(Shown("UI Run Button"));
+
+		Play.Start("Initial Firehouse");
+		Play.Run(3f);
+		Play.Do("press BUTTON_PLUS");
+		PlayerLoop.Step();
+		Assert.False(Paused);
+		Assert.True(Sounded("Menu Disabled"));
+	}
+
+	[Fact]
+	public void VolumesAndInputOptionsAreSetAndKeptAfterARestart()
+	{
+		PauseInTheHub();
+		PauseScreenHandler pause = UnityEngine.Object.FindObjectOfType<PauseScreenHandler>();
+		pause.musicVolumeSlider.sliderValue = 0.25f;
+		pause.soundsVolumeSlider.sliderValue = 0.5f;
+		Play.Do("click Reverse Inputs Checkbox");
+		Play.Do("click Buttons Visible Checkbox");
+		Assert.Equal(0.25f, MusicManager.Singleton.MusicVolume);
+		Assert.Equal(0.5f, PlayerPrefs.GetFloat("SoundsVolume"));
+		Assert.True(GUIManager.Singleton.IsInputReversed && GUIManager.Singleton.AreInputButtonsVisible);
+		Play.Do("click Reset Progress Button");
+		Assert.Contains("Saved progress reset!", Play.Log);
+
+		Play.Restart("Initial Firehouse");
+		Assert.Equal(0.25f, MusicManager.Singleton.MusicVolume);
+		Assert.Equal(0.5f, MusicManager.Singleton.SoundsVolume);
+		Assert.Equal(1, PlayerPrefs.GetInt("IsInputReversed"));
+		Assert.Equal(1, PlayerPrefs.GetInt("AreInputButtonsVisible"));
+	}
+
+	[Fact]
+	public void GermanTurnsTheTextsBuiltAfterwardsIntoGerman()
+	{
+		PauseInTheHub();
+		Play.Do("click Language Button");
+		Assert.True(Shown("Language Panel") && !Shown("Options Panel"));
+		Play.Do("click German Button");
+		Assert.Equal("German", Localization.instance.currentLanguage);
+		Play.Do("click Close Button");
+		Play.Run(0.5f);
+		Play.Do("click UI Missions Button");
+		Play.Run(4f);
+		Assert.Contains(Play.All<MissionProgressElementHandler>(), c => c.nameLabel.text == "Es beginnt");
+	}
+
+	[Fact]
+	public void ExtrasOpenTheirPagesAndAskSocialAndTheStore()
+	{
+		PauseInTheHub();
+		Play.Do("click Extras Button");
+		foreach (string button in new[] { "Email", "Facebook", "Twitter", "Leaderboards", "Restore Purchases", "Quit" })
+			Play.Do("click " + button + " Button");
+		Assert.Contains("Opening URL mailto:support@gamestudio.example", Play.Log);
+		Assert.Contains("Opening URL http://www.facebook.com/examplestudio", Play.Log);
+		Assert.Contains("Opening URL http://twitter.com/ExampleStudio", Play.Log);
+		Assert.Contains("Social: leaderboard UI requested", Play.Log);
+		Assert.Contains("Billing: 0 purchases restored", Play.Log);
+		Assert.Contains("Application quit", Play.Log);
+	}
+
+	[Fact]
+	public void ResetProgressClosesTheMenuClearsTheSaveAndKillsTheRunner()
+	{
+		PauseInTheHub(() =>
+		{
+			PlayerPrefs.SetInt("CurHazardLevel", 3);
+			PlayerPrefs.SetInt("TakeMoreDamageAbilityLevel", 2);
+			PlayerPrefs.SetInt("CurKittiesRescued", 7);
+			PlayerPrefs.SetInt("Cur Second Mission Progress", 5);
+		});
+		Play.Do("click Reset Progress Button");
+		Play.Run(0.5f);
+		Assert.False(Paused);
+		Assert.Equal(1, PlayerPrefs.GetInt("CurHazardLevel"));
+		Assert.Equal(0, PlayerPrefs.GetInt("TakeMoreDamageAbilityLevel"));
+		Assert.Equal(0, PlayerPrefs.GetInt("CurKittiesRescued"));
+		Assert.Equal(0, PlayerPrefs.GetInt("Cur Second Mission Progress"));
+		Assert.Equal(1, PlayerPrefs.GetInt("IsTimeForTutorial"));
+		Assert.Equal(0, GameObject.Find("Player").GetComponent<RunnerSoul>().CurHealth);
+		Assert.True(Shown("Fade To Black(Clone)"));
+	}
+
+	[Fact]
+	public void ADeathWithLivesLeftCountsALifeOffAndLoadsTheSceneAgain()
+	{
+		Hub();
+		GameObject player = GameObject.Find("Player");
+		player.SendMessage("DamagedByObstruction", "Fire");
+		Play.Run(1.1f);
+		player.SendMessage("DamagedByObstruction", "Fire");
+		Play.Run(1.5f);
+		Assert.Equal("3 LIVES", Play.Text("Lives Label"));
+		Play.Run(2f);
+		Assert.Equal("2 LIVES", Play.Text("Lives Label"));
+		Assert.Equal(2, PlayerPrefs.GetInt("NumLives"));
+		Play.Run(3f);
+		Assert.Contains("Loading level 'LoadingScene'", Play.Log);
+		Assert.Contains("Loading Initial Firehouse", Play.Log);
+		Assert.False(GameStateManager.Singleton.DeathCelebrationRequired);
+	}
+
+	[Fact]
+	public void TheLastLifeOffersAContinueThenEndsTheRunWithTheDeathCelebration()
+	{
+		DieOnTheLastLife(() => { PlayerPrefs.SetInt("CurHazardLevel", 3); PlayerPrefs.SetInt("CurKittyCreditEarnedInRun", 40); });
+		Assert.Equal("0 LIVES", Play.Text("Lives Label"));
+		Assert.Equal("CONTINUE?\n9", Play.Text("Continue Countdown"));
+		Assert.Equal("6 GK", Play.Text("Continue Price"));
+		Play.Run(9f);
+		Assert.Equal("CONTINUE?\n0", Play.Text("Continue Countdown"));
+		Play.Run(3f);
+		Assert.Contains("Loading level 'Initial Firehouse'", Play.Log);
+		Assert.Equal(1, PlayerPrefs.GetInt("CurHazardLevel"));
+		Assert.Equal(3, PlayerPrefs.GetInt("NumLives"));
+		Assert.Equal(40, PlayerPrefs.GetInt("KittyCreditEarnedLastRun"));
+		Play.Run(8f);
+		Play.Do("click Continue Button");
+		Play.Run(6f);
+		Play.Do("click Continue Button");
+		Play.Run(1f);
+		Assert.Equal("40", Play.Text("Final Score"));
+		Assert.Equal("NEW HIGH SCORE!", Play.Text("New High Score"));
+		Play.Do("click Continue Button");
+		Play.Run(4f);
+		Assert.Equal("40[FFFFFF]k[-]", Play.Text("K Earned"));
+		Assert.Contains("RUN", Play.Text("Tip"));
+		Assert.True(Shown("Go To Store Button(Clone)"));
+		Play.Do("click Skip Button");
+		Play.Run(4f);
+		Assert.True(Shown("UI Run Button"));
+		Assert.False(GameStateManager.Singleton.DeathCelebrationRequired);
+	}
+
+	[Fact]
+	public void ComingBackFromTheHomeMenuLeavesTheHubRunningAndIsRefusedWhileLoading()
+	{
+		Hub();
+		Play.Do("suspend");
+		Play.Run(0.5f);
+		Assert.False(Paused);
+		Assert.Equal(1f, Time.timeScale);
+		Play.Do("press BUTTON_A");
+		Play.Run(1.5f);
+		Play.Do("suspend");
+		Assert.Contains("the HOME menu is disabled", Play.Log);
+	}
+
+	[Fact]
+	public void SlowFramesTurnPerfSaverModeOnAndFastOnesOff()
+	{
+		ExecutionGlobals.ShowFPS = true;
+		try
+		{
+			Hub();
+			Assert.InRange(PerformanceManager.Singleton.AverageFPS, 59.5f, 60.5f);
+			for (int i = 0; i < 100; i++) PlayerLoop.Step(0.1f);
+			Assert.Equal(10f, PerformanceManager.Singleton.AverageFPS, 2);
+			Assert.True(GameStateManager.Singleton.PerfSaverMode);
+			Assert.Equal(1, PlayerPrefs.GetInt("PerfSaverMode"));
+			Play.Run(6f);
+			Assert.False(GameStateManager.Singleton.PerfSaverMode);
+		}
+		finally { ExecutionGlobals.ShowFPS = false; }
+	}
+
+	// the rules
+
+	[Fact]
+	public void AContinueCostsTwoGKAHazardLevelAndNeedsThem()
+	{
+		DieOnTheLastLife(() => { PlayerPrefs.SetInt("CurHazardLevel", 3); PlayerPrefs.SetInt("CurGoldenKittyCredit", 5); });
+		Play.Do("click Continue Confirm Button");
+		Play.Run(2f);
+		Assert.Equal(Localization.instance.Get("ID_GK_INSUFFICIENTGK"), Play.Text("Continue Countdown"));
+		Assert.Equal(5, PlayerPrefs.GetInt("CurGoldenKittyCredit"));
+
+		DieOnTheLastLife(() => { PlayerPrefs.SetInt("CurHazardLevel", 3); PlayerPrefs.SetInt("CurGoldenKittyCredit", 6); });
+		Play.Do("click Continue Confirm Button");
+		Play.Run(3f);
+		Assert.Equal(0, PlayerPrefs.GetInt("CurGoldenKittyCredit"));
+		Assert.Equal(3, PlayerPrefs.GetInt("NumLives"));
+		Assert.Equal(3, PlayerPrefs.GetInt("CurHazardLevel"));
+		Assert.Contains("Loading Initial Firehouse", Play.Log);
+		Assert.False(GameStateManager.Singleton.DeathCelebrationRequired);
+	}
+
+	[Fact]
+	public void NineLivesRefillsToNineOnAContinueAndAtTheRunsEnd()
+	{
+		Action nine = () => { PlayerPrefs.SetInt("HasNineLives", 1); PlayerPrefs.SetInt("CurGoldenKittyCredit", 2); };
+		DieOnTheLastLife(nine);
+		Play.Do("click Continue Confirm Button");
+		Assert.Equal(9, PlayerPrefs.GetInt("NumLives"));
+		DieOnTheLastLife(nine);
+		Play.Do("click Continue Cancel Button");
+		Play.Run(3f);
+		Assert.Equal(9, PlayerPrefs.GetInt("NumLives"));
+		Assert.Contains("Loading level 'Initial Firehouse'", Play.Log);
+	}
+
+	[Fact]
+	public void TheHealthBarLaysRedPipsThenGrayOnesFivePointsApart()
+	{
+		Play.Start("Initial Firehouse", Play.Returning);
+		PlayerLoop.Step();
+		Assert.True(GUIManager.Singleton.SetCurHealth(2, 5));
+		Assert.Equal("RRGGG", Pips());
+		Transform[] pips = GameObject.Find("UI Health Bar Panel").transform.Cast<Transform>().Where(p => p.gameObject.activeSelf).ToArray();
+		Assert.Equal(new[] { 0f, 5f, 10f, 15f, 20f }, pips.Select(p => p.localPosition.x).OrderBy(x => x));
+		GUIManager.Singleton.SetCurHealth(-1, 1);
+		Assert.Equal("G", Pips());
+	}
+
+	[Fact]
+	public void PauseOpensOnPlusUpIsNotClosedByTheSamePressAndIsRefusedWhileFading()
+	{
+		Hub();
+		Play.Do("hold BUTTON_PLUS");
+		Play.Run(0.5f);
+		Assert.False(Paused);
+		Play.Do("release BUTTON_PLUS");
+		Play.Run(0.5f);
+		Assert.True(Paused);
+		Play.Do("click Close Button");
+		Play.Do("press BUTTON_PLUS");
+		Play.Run(0.5f);
+		Assert.False(Paused);
+		Assert.True(Shown("UI Run Button"));
+
+		DieOnTheLastLife();
+		Play.Do("press BUTTON_PLUS");
+		PlayerLoop.Step();
+		Assert.False(Paused);
+		Assert.True(Sounded("Menu Disabled"));
+	}
+}

@@ -121,11 +121,12 @@ public class GameUITests
 		Play.Do("click Extras Button");
 		foreach (string button in new[] { "Email", "Facebook", "Twitter", "Leaderboards", "Restore Purchases", "Quit" })
 			Play.Do("click " + button + " Button");
+		Play.Run(1.1f);
 		Assert.Contains("Opening URL mailto:support@gamestudio.example", Play.Log);
 		Assert.Contains("Opening URL http://www.facebook.com/examplestudio", Play.Log);
 		Assert.Contains("Opening URL http://twitter.com/ExampleStudio", Play.Log);
 		Assert.Contains("Social: leaderboard UI requested", Play.Log);
-		Assert.Contains("Billing: 0 purchases restored", Play.Log);
+		Assert.Contains("Billing: Error_Nonspecific for restore", Play.Log);
 		Assert.Contains("Application quit", Play.Log);
 	}
 

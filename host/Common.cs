@@ -88,9 +88,10 @@ public static partial class Scenes
 		return box;
 	}
 
-	// the managers every game scene holds; the hub plays its own music
+	// the managers every game scene holds; the hub holds the game managers itself and plays its own music
 	public static void BuildManagers(bool hub)
 	{
+		if (!hub) BuildGameManagers(null);
 		GameObject managers = Make("Managers");
 		managers.AddComponent<GlobalManagers>();
 		managers.AddComponent<SocialManager>();
@@ -98,7 +99,7 @@ public static partial class Scenes
 		managers.AddComponent<LanguageManager>();
 		managers.AddComponent<IAPManager>();
 		managers.AddComponent<GamePadScreenToTV>();
-		BuildGameManagers(managers);
+		if (hub) BuildGameManagers(managers);
 
 		MusicManager music = managers.AddComponent<MusicManager>();
 		music.audioSourceComp = managers.AddComponent<AudioSource>();
@@ -115,14 +116,16 @@ public static partial class Scenes
 		Make("Localization").AddComponent<Localization>();
 	}
 
-	// the managers DebugOnlySingletonManager brings to a scene opened on its own
+	// the managers DebugOnlySingletonManager brings to a scene opened on its own: on the hub's "Managers",
+	// or (managers null) each on a prefab of its own, handed to a DebugOnlySingletonManager
 	static void BuildGameManagers(GameObject managers)
 	{
-		managers.AddComponent<GameStateManager>();
-		managers.AddComponent<PerformanceManager>();
-		managers.AddComponent<ScoreManager>();
+		DebugOnlySingletonManager debug = managers == null ? Make("Debug Only Singleton Manager").AddComponent<DebugOnlySingletonManager>() : null;
+		GameStateManager state = Holder(managers, "Game State Manager").AddComponent<GameStateManager>();
+		PerformanceManager performance = Holder(managers, "Performance Manager").AddComponent<PerformanceManager>();
+		ScoreManager score = Holder(managers, "Score Manager").AddComponent<ScoreManager>();
 
-		HazardManager hazard = managers.AddComponent<HazardManager>();
+		HazardManager hazard = Holder(managers, "Hazard Manager").AddComponent<HazardManager>();
 		for (int i = 0; i < HazardManager.numHazardLevels; i++)
 		{
 			hazard.startSpeeds[i] = 8f + i;
@@ -132,7 +135,7 @@ public static partial class Scenes
 			hazard.levelLengths[i] = 30f + 5f * i;
 		}
 
-		ZoneListManager zones = managers.AddComponent<ZoneListManager>();
+		ZoneListManager zones = Holder(managers, "Zone List Manager").AddComponent<ZoneListManager>();
 		zones.initialLoadingScene = "LoadingScene";
 		zones.initialFirehouseScene = "Initial Firehouse";
 		zones.zoneSceneNames = zoneScenes;
@@ -140,10 +143,10 @@ public static partial class Scenes
 		zones.zoneMinHazardLevels = zoneMins;
 		zones.zoneMaxHazardLevels = zoneMaxs;
 
-		KittyManager kitties = managers.AddComponent<KittyManager>();
+		KittyManager kitties = Holder(managers, "Kitty Manager").AddComponent<KittyManager>();
 		kitties.kittyTypes = kittyTypes;
 
-		GUIManager gui = managers.AddComponent<GUIManager>();
+		GUIManager gui = Holder(managers, "GUI Manager").AddComponent<GUIManager>();
 		gui.menuDisabledSound = Sound("Menu Disabled");
 		gui.healthBarPool = "Health Bar";
 		gui.healthBarRedPipType = "Red Pip";
@@ -151,7 +154,17 @@ public static partial class Scenes
 		gui.fadeToBlackAnchorPrefab = Fade("Fade To Black", Color.clear, Color.black);
 		gui.fadeFromBlackAnchorPrefab = Fade("Fade From Black", Color.black, Color.clear);
 		gui.fadeFromBlackAnchorPrefab.GetComponent<FadeScreenHandler>().colorTween.callWhenFinished = "FadeInFinished";
+		if (debug == null) return;
+		debug.gameStateManagerPrefab = state;
+		debug.GUIManagerPrefab = gui;
+		debug.hazardManagerPrefab = hazard;
+		debug.kittyManagerPrefab = kitties;
+		debug.scoreManagerPrefab = score;
+		debug.zoneListManagerPrefab = zones;
+		debug.performanceManagerPrefab = performance;
 	}
+
+	static GameObject Holder(GameObject managers, string name) { return managers ?? Prefab(name); }
 
 	// a full-screen texture whose colour tweens over a second; its receiver is the fade itself until GUIManager sets one
 	static GameObject Fade(string name, Color from, Color to)
@@ -261,17 +274,19 @@ public static partial class Scenes
 		return prefabs;
 	}
 
-	// the runner, named and tagged "Player", standing at position
+	// the runner, named and tagged "Player", standing at position: his pivot is in the middle of his body, his feet
+	// as far below it as those of the sliding body SideScrollingRunnerMovement gives him
 	public static GameObject BuildRunner(Vector3 position)
 	{
 		GameObject player = Make("Player");
 		player.tag = "Player";
-		player.transform.position = position;
 		CharacterController controller = player.AddComponent<CharacterController>();
-		controller.center = new Vector3(0, 1, 0);
-		controller.radius = 0.5f;
-		controller.height = 2f;
+		controller.radius = 0.3f;
+		controller.height = 0.95f;
 		SideScrollingRunnerMovement movement = player.AddComponent<SideScrollingRunnerMovement>();
+		movement.jumpHeight = 2f;
+		movement.slideSpeed = 12f;
+		movement.slideLength = 0.5f;
 		SideScrollingRunnerPlayerAI ai = player.AddComponent<SideScrollingRunnerPlayerAI>();
 		SideScrollingRunnerAnimation anim = player.AddComponent<SideScrollingRunnerAnimation>();
 		anim.jumpSound = Sound("Jump");
@@ -289,10 +304,10 @@ public static partial class Scenes
 		player.AddComponent<CameraController>();
 
 		GameObject head = Make("Head Space", player);
-		Box(head, new Vector3(0, 2.5f, 0), new Vector3(0.8f, 1f, 0.8f), true);
+		Box(head, new Vector3(0, 0.42f, 0), new Vector3(0.6f, 0.34f, 0.6f), true);
 		head.AddComponent<RigidProximityMonitor>();
 		GameObject smash = Make("Smashable Detector", player);
-		Box(smash, new Vector3(0, 1f, 1f), new Vector3(0.8f, 1.8f, 1f), true);
+		Box(smash, new Vector3(0, 0, 0.6f), new Vector3(0.6f, 0.8f, 0.6f), true);
 		smash.AddComponent<SmashableProximityMonitor>();
 
 		GameObject mesh = Make("Mesh", player);
@@ -306,7 +321,8 @@ public static partial class Scenes
 		running.AddEvent(FootEvent(0.75f));
 		meshAnim.AddClip(running, "Running");
 		mesh.AddComponent<SideScrollingRunnerAnimationEvents>();
-		Make("Animated Center", mesh).transform.localPosition = new Vector3(0, 1, 0);
+		Make("Animated Center", mesh);
+		player.transform.position = position;
 		return player;
 	}
 

@@ -8,15 +8,19 @@ public static partial class Scenes
 		BuildManagers(true);
 		BuildUI();
 		BuildFirehousePools(FirehouseTile("Initial Firehouse", true), ChoiceHallwayTile());
-		GameObject player = BuildRunner(Vector3.zero);
-		GameObject camera = BuildMainCamera(new Vector3(-12, 3, 0));
+		BuildWangManager(BuildMainCamera(new Vector3(-12, 3, 0)), "Initial Firehouse", "Initial Firehouse", "Choice Hallway");
+	}
 
+	// the runner, and the tile generator that lays the first tile under his feet
+	static void BuildWangManager(GameObject camera, string firstTile, string firehouseTile, params string[] tiles)
+	{
 		WangManager wang = Make("Wang Manager").AddComponent<WangManager>();
-		wang.wangTileTypes = new[] { "Choice Hallway" };
-		wang.firstTileType = "Initial Firehouse";
-		wang.firehouseTileType = "Initial Firehouse";
+		wang.wangTileTypes = tiles;
+		wang.firstTileType = firstTile;
+		wang.firehouseTileType = firehouseTile;
 		wang.choiceHallwayTileType = "Choice Hallway";
-		wang.playerObj = player;
+		wang.firstTilePositionOffset = new Vector3(0, -0.5f, 0);
+		wang.playerObj = BuildRunner(new Vector3(0, 0.5f, 0));
 		wang.sideScrollingCameraObj = camera;
 	}
 
@@ -69,20 +73,21 @@ public static partial class Scenes
 	}
 
 	// the firehouse: its main room downstairs with the screen, the store upstairs, the doors and the idling kitties
-	static GameObject FirehouseTile(string name, bool initial)
+	static GameObject FirehouseTile(string name, bool initial, bool tutorial = false)
 	{
 		GameObject tile = Prefab(name);
 		Tile(tile, 40);
 		Box(Make("Upstairs Floor", tile), new Vector3(0, 4.5f, 5), new Vector3(10, 1, 10));
-		Marker("Firehouse Main Room Downstairs Stand Pos", tile, new Vector3(0, 0, -10));
-		Marker("Firehouse Main Room Downstairs Screen Stand Pos", tile, new Vector3(0, 0, -5));
-		Marker("Firehouse Main Room Upstairs Stand Pos", tile, new Vector3(0, 5, 2));
-		Marker("Firehouse Main Room Upstairs Screen Stand Pos", tile, new Vector3(0, 5, 6));
+		Marker("Firehouse Main Room Downstairs Stand Pos", tile, new Vector3(0, 0.5f, -10));
+		Marker("Firehouse Main Room Downstairs Screen Stand Pos", tile, new Vector3(0, 0.5f, -5));
+		Marker("Firehouse Main Room Upstairs Stand Pos", tile, new Vector3(0, 5.5f, 2));
+		Marker("Firehouse Main Room Upstairs Screen Stand Pos", tile, new Vector3(0, 5.5f, 6));
 
 		GameObject regionObj = Make("Firehouse Main Room Region", tile);
 		Box(regionObj, new Vector3(0, 4, -2), new Vector3(10, 8, 36), true);
 		FirehouseMainRoomRegion region = regionObj.AddComponent<FirehouseMainRoomRegion>();
 		region.isInitialFirehouse = initial;
+		region.isTutorialFirehouse = tutorial;
 		region.textPunctuationSound = Sound("Text Punctuation");
 		region.deadlyFireType = "Deadly Fire";
 		region.deadlyFirePool = "Player Specific";
@@ -184,7 +189,7 @@ public static partial class Scenes
 		Box(region, new Vector3(0, 2, 0), new Vector3(10, 4, 20), true);
 		region.AddComponent<FirehouseChoiceHallwayRegion>();
 		region.AddComponent<FadeToSceneLoadRegion>();
-		Marker("Choice Hallway Stand Pos", tile, Vector3.zero);
+		Marker("Choice Hallway Stand Pos", tile, new Vector3(0, 0.5f, 0));
 		return tile;
 	}
 }

@@ -9,6 +9,8 @@ public static partial class Scenes
 		PlayerLoop.scenes["iTween Samples"] = BuildITweenSamples;
 		PlayerLoop.scenes["Initial Firehouse"] = BuildInitialFirehouse;
 		PlayerLoop.scenes["LoadingScene"] = BuildLoadingScene;
+		foreach (string zone in zoneScenes) PlayerLoop.scenes[zone] = () => BuildZone(false);
+		PlayerLoop.scenes["Tutorial Zone"] = () => BuildZone(true);
 	}
 
 	// a new GameObject under parent

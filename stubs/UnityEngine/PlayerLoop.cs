@@ -147,11 +147,16 @@ namespace UnityEngine
 		// runs one frame of 1/60 s of game time
 		public static void Step()
 		{
-			foreach (Component c in ActiveBehaviours())
+			// behaviours made by a Start (a pool spawning in its Start) start too before the first Update
+			for (bool any = true; any; )
 			{
-				if (c.started || !((Behaviour)c).enabledFlag) continue;
-				c.started = true;
-				Messages.Lifecycle(c, "Start");
+				any = false;
+				foreach (Component c in ActiveBehaviours())
+				{
+					if (c.started || !((Behaviour)c).enabledFlag) continue;
+					c.started = any = true;
+					Messages.Lifecycle(c, "Start");
+				}
 			}
 			foreach (Action a in beforeUpdate.ToArray()) a();
 			Call("Update");

@@ -46,8 +46,8 @@ public class GameUITests
 	[Fact]
 	public void TheGameUIShowsFullHealthAndTheButtonsAsTheOptionsSay()
 	{
-		Play.Start("Initial Firehouse", () => { Play.Returning(); PlayerPrefs.SetInt("IsInputReversed", 1); });
-		PlayerLoop.Step();
+		Play.Start("Cozy Cottage", () => PlayerPrefs.SetInt("IsInputReversed", 1));
+		Play.Run(0.5f);
 		Assert.Equal("RR", Pips());
 		JumpSlideButtonHandler jump = GameObject.Find("UI Jump Button").GetComponent<JumpSlideButtonHandler>();
 		Assert.Equal("TriggerSlide", jump.buttonMessageComp.functionName);
@@ -273,8 +273,8 @@ public class GameUITests
 	[Fact]
 	public void TheHealthBarLaysRedPipsThenGrayOnesFivePointsApart()
 	{
-		Play.Start("Initial Firehouse", Play.Returning);
-		PlayerLoop.Step();
+		Play.Start("Cozy Cottage");
+		Play.Run(0.5f);
 		Assert.True(GUIManager.Singleton.SetCurHealth(2, 5));
 		Assert.Equal("RRGGG", Pips());
 		Transform[] pips = GameObject.Find("UI Health Bar Panel").transform.Cast<Transform>().Where(p => p.gameObject.activeSelf).ToArray();

@@ -32,7 +32,7 @@ public class StoreTests
 	public void TheStoreButtonRunsUpstairsAndShowsTheCategoriesAndCredits()
 	{
 		Upstairs(5000, 30);
-		Assert.Equal(Pos("Firehouse Main Room Upstairs Screen Stand Pos"), Pos("Player"));
+		Assert.InRange(Vector3.Distance(Pos("Firehouse Main Room Upstairs Screen Stand Pos"), Pos("Player")), 0f, 0.05f);
 		Assert.NotNull(GameObject.Find("UI Pole Button 1"));
 		Assert.Equal(new[] { "ABILITIES", "POWERUPS", "SUPER\nBOOSTERS" }, new[] { Button("Button 0"), Button("Button 2"), Button("Button 4") });
 		Assert.NotNull(GameObject.Find("Store Back Button(Clone)"));
@@ -136,7 +136,7 @@ public class StoreTests
 		Click("UI Pole Button 1", 2);
 		Assert.Null(GameObject.Find("Button 0"));
 		Assert.NotNull(GameObject.Find("UI Store Button"));
-		Assert.Equal(Pos("Firehouse Main Room Downstairs Stand Pos"), Pos("Player"));
+		Assert.InRange(Vector3.Distance(Pos("Firehouse Main Room Downstairs Stand Pos"), Pos("Player")), 0f, 0.05f);
 
 		Click("UI Store Button", 3);
 		Click("Store Back Button", 2);

@@ -3,9 +3,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The game UI, the pause menu and what follows a death, from the hub "Initial Firehouse".
-// Zone scenes come with their own issue: where a job needs one, GUIManager.SpawnGameUI() puts the game UI up
-// in the hub at rest, as a zone's GUIManager does on its first frame.
+// The game UI, the pause menu and what follows a death: in a zone ("Cozy Cottage") where the game UI is up,
+// in the hub "Initial Firehouse" for the menu's options, extras and resets and the end of a run.
 public class GameUITests
 {
 	static bool Shown(string name) { return GameObject.Find(name) != null; }
@@ -13,6 +12,15 @@ public class GameUITests
 	static bool Paused { get { return GUIManager.Singleton.IsPauseScreenUIActive(); } }
 
 	static bool Sounded(string clip) { return Play.All<AudioSource>().Any(s => s.name == "One shot audio" && s.clip.name == clip); }
+
+	static RunnerSoul Soul { get { return GameObject.Find("Player").GetComponent<RunnerSoul>(); } }
+
+	// a zone run under way for half a second
+	static void Zone(Action setup = null)
+	{
+		Play.Start("Cozy Cottage", setup);
+		Play.Run(0.5f);
+	}
 
 	static void Hub(Action setup = null)
 	{
@@ -44,37 +52,44 @@ public class GameUITests
 	}
 
 	[Fact]
-	public void TheGameUIShowsFullHealthAndTheButtonsAsTheOptionsSay()
+	public void TheHealthBarFollowsDamageAndHealingAndTheButtonsSwapWhenReversed()
 	{
-		Play.Start("Cozy Cottage", () => PlayerPrefs.SetInt("IsInputReversed", 1));
-		Play.Run(0.5f);
+		Zone(() => { PlayerPrefs.SetInt("IsInputReversed", 1); PlayerPrefs.SetInt("RegenerationAbilityLevel", 3); });
 		Assert.Equal("RR", Pips());
+		GameObject.Find("Player").SendMessage("DamagedByObstruction", "Fire");
+		PlayerLoop.Step();
+		Assert.Equal("RG", Pips());
+		Play.Run(5f);
+		Assert.Equal("RR", Pips());
+
 		JumpSlideButtonHandler jump = GameObject.Find("UI Jump Button").GetComponent<JumpSlideButtonHandler>();
-		Assert.Equal("TriggerSlide", jump.buttonMessageComp.functionName);
-		Assert.Equal("Player", jump.buttonMessageComp.target.name);
 		Assert.Equal("SLIDE", jump.buttonLabelComp.text);
 		Assert.False(jump.buttonVisualObj.activeSelf);
+		Play.Do("click UI Jump Button");
+		Play.Run(0.1f);
+		Assert.True(Soul.IsSliding);
+		Play.Run(1f);
+		Play.Do("click UI Slide Button");
+		Play.Run(0.1f);
+		Assert.True(Soul.IsJumping && !Soul.IsSliding);
 	}
 
 	[Fact]
-	public void PlusPausesTheHubAndPlusAgainGoesOn()
+	public void ThePauseButtonStopsTheRunAndPlusLetsItGoOn()
 	{
-		PauseInTheHub();
+		Zone();
+		Transform player = GameObject.Find("Player").transform;
+		Play.Do("click UI Pause Button");
+		float z = player.position.z;
+		Play.Run(0.5f);
 		Assert.True(Paused);
 		Assert.Equal(0f, Time.timeScale);
-		Assert.True(Shown("Options Panel") && !Shown("Language Panel") && !Shown("UI Run Button"));
+		Assert.Equal(z, player.position.z);
 		Play.Do("press BUTTON_PLUS");
 		Play.Run(0.5f);
 		Assert.False(Paused);
 		Assert.Equal(1f, Time.timeScale);
-		Assert.True(Shown("UI Run Button"));
-
-		Play.Start("Initial Firehouse");
-		Play.Run(3f);
-		Play.Do("press BUTTON_PLUS");
-		PlayerLoop.Step();
-		Assert.False(Paused);
-		Assert.True(Sounded("Menu Disabled"));
+		Assert.True(player.position.z > z + 1);
 	}
 
 	[Fact]
@@ -100,18 +115,21 @@ public class GameUITests
 	}
 
 	[Fact]
-	public void GermanTurnsTheTextsBuiltAfterwardsIntoGerman()
+	public void GermanTurnsTheHazardSignAtOnceAndTheTextsBuiltAfterwardsIntoGerman()
 	{
-		PauseInTheHub();
+		Play.Start("Cozy Cottage", Play.Returning);
+		HazardManager.Singleton.levelLengths[0] = 3;
+		Play.Run(0.5f);
+		Play.Do("press BUTTON_PLUS");
+		Play.Run(0.5f);
 		Play.Do("click Language Button");
 		Assert.True(Shown("Language Panel") && !Shown("Options Panel"));
 		Play.Do("click German Button");
 		Assert.Equal("German", Localization.instance.currentLanguage);
+		Assert.Equal("GEFAHRENSTUFE\n1", Play.Text("Hazard Label"));
 		Play.Do("click Close Button");
-		Play.Run(0.5f);
-		Play.Do("click UI Missions Button");
-		Play.Run(4f);
-		Assert.Contains(Play.All<MissionProgressElementHandler>(), c => c.nameLabel.text == "Es beginnt");
+		Play.Run(12f);
+		Assert.Equal("GEFAHR 1 GESCHAFFT", Play.Text("Title").Trim());
 	}
 
 	[Fact]
@@ -153,9 +171,9 @@ public class GameUITests
 	}
 
 	[Fact]
-	public void ADeathWithLivesLeftCountsALifeOffAndLoadsTheSceneAgain()
+	public void ADeathWithLivesLeftCountsALifeOffAndLoadsTheZoneAgain()
 	{
-		Hub();
+		Zone();
 		GameObject player = GameObject.Find("Player");
 		player.SendMessage("DamagedByObstruction", "Fire");
 		Play.Run(1.1f);
@@ -167,8 +185,9 @@ public class GameUITests
 		Assert.Equal(2, PlayerPrefs.GetInt("NumLives"));
 		Play.Run(3f);
 		Assert.Contains("Loading level 'LoadingScene'", Play.Log);
-		Assert.Contains("Loading Initial Firehouse", Play.Log);
-		Assert.False(GameStateManager.Singleton.DeathCelebrationRequired);
+		Assert.Contains("Loading Cozy Cottage", Play.Log);
+		Assert.Equal("Cozy Cottage", Application.loadedLevelName);
+		Assert.Equal("RR", Pips());
 	}
 
 	[Fact]
@@ -204,13 +223,14 @@ public class GameUITests
 	}
 
 	[Fact]
-	public void ComingBackFromTheHomeMenuLeavesTheHubRunningAndIsRefusedWhileLoading()
+	public void ComingBackFromTheHomeMenuPausesTheRunAndIsRefusedWhileLoading()
 	{
-		Hub();
+		Zone();
 		Play.Do("suspend");
-		Play.Run(0.5f);
-		Assert.False(Paused);
-		Assert.Equal(1f, Time.timeScale);
+		Assert.True(Paused);
+		Assert.Equal(0f, Time.timeScale);
+
+		Hub();
 		Play.Do("press BUTTON_A");
 		Play.Run(1.5f);
 		Play.Do("suspend");
@@ -218,15 +238,17 @@ public class GameUITests
 	}
 
 	[Fact]
-	public void SlowFramesTurnPerfSaverModeOnAndFastOnesOff()
+	public void SlowFramesTurnPerfSaverModeOnAndFastOnesOffAndTheFPSLabelShowsTheAverage()
 	{
 		ExecutionGlobals.ShowFPS = true;
 		try
 		{
-			Hub();
+			Zone();
 			Assert.InRange(PerformanceManager.Singleton.AverageFPS, 59.5f, 60.5f);
+			Assert.Equal((int)PerformanceManager.Singleton.AverageFPS + " FPS", Play.Text("UI FPS Label"));
 			for (int i = 0; i < 100; i++) PlayerLoop.Step(0.1f);
 			Assert.Equal(10f, PerformanceManager.Singleton.AverageFPS, 2);
+			Assert.Equal((int)PerformanceManager.Singleton.AverageFPS + " FPS", Play.Text("UI FPS Label"));
 			Assert.True(GameStateManager.Singleton.PerfSaverMode);
 			Assert.Equal(1, PlayerPrefs.GetInt("PerfSaverMode"));
 			Play.Run(6f);

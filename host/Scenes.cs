@@ -11,6 +11,7 @@ public static partial class Scenes
 		PlayerLoop.scenes["LoadingScene"] = BuildLoadingScene;
 		foreach (string zone in zoneScenes) PlayerLoop.scenes[zone] = () => BuildZone(false);
 		PlayerLoop.scenes["Tutorial Zone"] = () => BuildZone(true);
+		PlayerLoop.scenes["Trailer"] = BuildTrailer;
 	}
 
 	// a new GameObject under parent

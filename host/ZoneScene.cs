@@ -20,7 +20,12 @@ public static partial class Scenes
 			RunTile("Stairs Up", Border.BottomOpen, Border.TopOpen, 1), RunTile("Stairs Down", Border.TopOpen, Border.BottomOpen, -1),
 			firehouse, ChoiceHallwayTile());
 
-		// the camera stands beside the runner's path, looking across it
+		BuildWangManager(BuildSideScrollingCamera(), "First Tile", "Firehouse", "Hallway", "Stairs Up", "Stairs Down");
+	}
+
+	// the camera stands beside the runner's path, looking across it, and follows him
+	static GameObject BuildSideScrollingCamera()
+	{
 		GameObject camera = BuildMainCamera(new Vector3(12, 2, 0));
 		camera.transform.rotation = Quaternion.LookRotation(Vector3.left);
 		SideScrollingCamera follow = camera.AddComponent<SideScrollingCamera>();
@@ -32,11 +37,11 @@ public static partial class Scenes
 		follow.maxTurnSpeedAngle = 45f;
 		follow.minTurnSpeed = 10f;
 		follow.maxTurnSpeed = 180f;
-		BuildWangManager(camera, "First Tile", "Firehouse", "Hallway", "Stairs Up", "Stairs Down");
+		return camera;
 	}
 
 	// the region the runner runs along (+z) and the camera's region for it, up to well above a jump
-	static void RunRegion(GameObject tile, float length)
+	static SideScrollingCameraRegion RunRegion(GameObject tile, float length)
 	{
 		GameObject region = Make("Run Region", tile);
 		Box(region, new Vector3(0, 5, 0), new Vector3(4, 12, length), true);
@@ -44,6 +49,7 @@ public static partial class Scenes
 		SideScrollingCameraRegion camera = region.AddComponent<SideScrollingCameraRegion>();
 		camera.relativeCameraOffset = new Vector3(12, 1.5f, 0);
 		camera.relativeCameraEulers = new Vector3(5, 0, 0);
+		return camera;
 	}
 
 	// a tile of 20 whose floor climbs (1) or drops (-1) a few steps in its middle: a TopOpen border is the upper floor

@@ -196,6 +196,7 @@ public static partial class Scenes
 		Pool("UI", Prefab("Empty UI"), GameUI(), MainRoomUI(), ShopUI(), ChoiceHallwayUI(), PauseScreenUI());
 		Pool("Health Bar", Pip("Red Pip", Color.red), Pip("Gray Pip", new Color(0.5f, 0.5f, 0.5f, 1f)));
 		Pool("Kitties", KittyPrefabs());
+		Pool("Kitty Effects", Particles("Kitty Halo", true), Particles("Kitty Rescue"), Particles("Kitty Celebration"));
 		return root;
 	}
 
@@ -365,6 +366,10 @@ public static partial class Scenes
 			GameObject kitty = Prefab(i < kittyTypes.Length ? kittyTypes[i] : "Golden Kitty");
 			KittyPickup pickup = kitty.AddComponent<KittyPickup>();
 			pickup.rescueSounds = new[] { Sound("Meow") };
+			pickup.sadSound = Sound("Sad Meow");
+			pickup.haloEffect = "Kitty Halo";
+			pickup.rescueEffect = "Kitty Rescue";
+			pickup.celebrationEffect = "Kitty Celebration";
 			if (i == kittyTypes.Length)
 			{
 				pickup.kittyPointValue = 0;
@@ -403,6 +408,23 @@ public static partial class Scenes
 		anim.slideSound = Sound("Slide");
 		anim.painSound = Sound("Pain");
 		anim.deathSound = Sound("Death");
+		anim.deadSound = Sound("Dead");
+		anim.stumbleSound = Sound("Stumble");
+		anim.footstepIndoorsSound = Sound("Footstep Indoors");
+		anim.punchThroughFireSound = Sound("Punch Through Fire");
+		anim.fireAppearSound = Sound("Fire Appear");
+		anim.fireDisappearSound = Sound("Fire Disappear");
+		anim.fireRushForwardSound = Sound("Fire Rush Forward");
+		anim.impactEffectsPool = "Effects";
+		anim.stumbleEffect = "Stumble";
+		anim.painEffect = "Pain";
+		anim.deathEffect = "Death";
+		anim.footstepEffect = "Footstep";
+		anim.footstepIndoorsEffect = "Footstep Indoors";
+		anim.slidingEffect = "Sliding";
+		anim.jumpEffect = "Jump";
+		anim.landEffect = "Land";
+		anim.punchThroughFireEffect = "Punch Through Fire";
 		RunnerSoul soul = player.AddComponent<RunnerSoul>();
 		soul.sideScrollingRunnerMovementComp = movement;
 		soul.sideScrollingRunnerPlayerAIComp = ai;
@@ -410,6 +432,21 @@ public static partial class Scenes
 		player.AddComponent<PickupListener>().congaLineComp = conga;
 		player.AddComponent<AudioSource>();
 		player.AddComponent<CameraController>();
+		// held switched off: switched on it hurts the runner every second he stands in the firehouse at the end of a zone
+		player.AddComponent<RunnerDamageMonitor>().enabled = false;
+		InvulnEffectListener invuln = player.AddComponent<InvulnEffectListener>();
+		invuln.redStreamerEffect = Make("Red Streamer", player).AddComponent<ParticleSystem>();
+		invuln.orangeStreamerEffect = Make("Orange Streamer", player).AddComponent<ParticleSystem>();
+		invuln.yellowStreamerEffect = Make("Yellow Streamer", player).AddComponent<ParticleSystem>();
+		player.AddComponent<KittyMagnetEffectListener>().inboundParticleEffect = Make("Kitty Magnet Inbound", player).AddComponent<ParticleSystem>();
+		// the kitty magnet pulls in the kitties from a little behind the runner to well ahead of him
+		GameObject magnet = Make("Kitty Pickup Magnet", player);
+		Box(magnet, new Vector3(0, 1, 5), new Vector3(4, 6, 16), true);
+		magnet.AddComponent<KittyPickupMagnet>();
+		// the effects the runner, his pickups and the tiles spawn: one-shots end after a second, the rest loop
+		Pool("Effects", Particles("Stumble"), Particles("Pain"), Particles("Death"), Particles("Footstep"), Particles("Footstep Indoors"),
+			Particles("Jump"), Particles("Land"), Particles("Punch Through Fire"), Particles("Powerup Sparkle"),
+			Particles("Sliding", true), Particles("Flames", true), Particles("Smoke", true));
 
 		GameObject head = Make("Head Space", player);
 		Box(head, new Vector3(0, 0.42f, 0), new Vector3(0.6f, 0.34f, 0.6f), true);
@@ -432,6 +469,15 @@ public static partial class Scenes
 		Make("Animated Center", mesh);
 		player.transform.position = position;
 		return player;
+	}
+
+	static GameObject Particles(string name, bool loop = false)
+	{
+		GameObject effect = Prefab(name);
+		ParticleSystem particles = effect.AddComponent<ParticleSystem>();
+		particles.loop = loop;
+		particles.duration = 1f;
+		return effect;
 	}
 
 	static AnimationEvent FootEvent(float time)

@@ -18,7 +18,8 @@ public static partial class Scenes
 		entrance.AddComponent<MissionGoalOnEnterRegion>().goalType = MissionManager.GoalType.BeatLevel;
 		BuildFirehousePools(FirstTile(), RunTile("Hallway", Border.BottomOpen, Border.BottomOpen, 0),
 			RunTile("Stairs Up", Border.BottomOpen, Border.TopOpen, 1), RunTile("Stairs Down", Border.TopOpen, Border.BottomOpen, -1),
-			firehouse, ChoiceHallwayTile());
+			KittyHallway(), BurningHallway(), firehouse, ChoiceHallwayTile());
+		BuildZonePools();
 
 		// the camera stands beside the runner's path, looking across it
 		GameObject camera = BuildMainCamera(new Vector3(12, 2, 0));
@@ -32,7 +33,9 @@ public static partial class Scenes
 		follow.maxTurnSpeedAngle = 45f;
 		follow.minTurnSpeed = 10f;
 		follow.maxTurnSpeed = 180f;
-		BuildWangManager(camera, "First Tile", "Firehouse", "Hallway", "Stairs Up", "Stairs Down");
+		camera.GetComponent<Camera>().fieldOfView = 40f;
+		if (tutorial) BuildWangManager(camera, "First Tile", "Firehouse", "Hallway", "Stairs Up", "Stairs Down");
+		else BuildWangManager(camera, "First Tile", "Firehouse", "Hallway", "Stairs Up", "Stairs Down", "Kitty Hallway", "Burning Hallway");
 	}
 
 	// the region the runner runs along (+z) and the camera's region for it, up to well above a jump
@@ -74,5 +77,104 @@ public static partial class Scenes
 		sign.fireDoor = door;
 		sign.hazardLabel = Label("Hazard Label", sign.gameObject);
 		return tile;
+	}
+
+	// a hallway of kitties: a line of them to run through, a powerup, idling kitties and furniture beside the path,
+	// pictures along the wall
+	static GameObject KittyHallway()
+	{
+		GameObject tile = RunTile("Kitty Hallway", Border.BottomOpen, Border.BottomOpen, 0);
+		KittyLine(tile, new Vector3(0, 0, -2), 12, 4, 2, 5);
+		LinearRandomObjectSpawner pictures = Marker("Picture Spawner", tile, new Vector3(-4.5f, 2, 0)).AddComponent<LinearRandomObjectSpawner>();
+		pictures.spawnerLength = 16;
+		pictures.spawnPoolName = "Fillers";
+		for (int i = 0; i < LinearRandomSpawner.numDivSpawns; i++) pictures.divSpawnTypes[i] = i == 2 ? "Picture Frame" : "";
+		pictures.divSpawnMins[2] = 1;
+		pictures.divSpawnMaxs[2] = 3;
+		Marker("Powerup Spawner", tile, new Vector3(0, 0, 7)).AddComponent<PowerupPickupSpawner>().spawnPool = "Powerups";
+		Marker("Idling Kitty", tile, new Vector3(-3, 0, 5)).AddComponent<HazardGatedIdlingKittySpawner>();
+		HazardGatedIdlingKittySpawner golden = Marker("Idling Golden Kitty", tile, new Vector3(-3, 0, -5)).AddComponent<HazardGatedIdlingKittySpawner>();
+		golden.minHazardLevel = 5;
+		golden.spawnGoldenKitty = true;
+		RandomSpawner furniture = Marker("Furniture Spawner", tile, new Vector3(3, 0, -6)).AddComponent<RandomSpawner>();
+		furniture.objectTypes = new[] { "Chair", "Table" };
+		furniture.spawnPool = "Fillers";
+		furniture.chanceToSpawn = 0.5f;
+		return tile;
+	}
+
+	// a hallway on fire: a hazard of the level's tier (or furniture) in its middle, with a kitty above it for a jump,
+	// kitties before it, smoke under the ceiling
+	static GameObject BurningHallway()
+	{
+		GameObject tile = RunTile("Burning Hallway", Border.BottomOpen, Border.BottomOpen, 0);
+		RandomHazardSpawner hazard = Marker("Hazard Spawner", tile, new Vector3(0, 0, 2)).AddComponent<RandomHazardSpawner>();
+		hazard.easyHazardTypes = new[] { "Fire", "Bush" };
+		hazard.mediumHazardTypes = new[] { "Fire", "Bush", "Log" };
+		hazard.hardHazardTypes = new[] { "Fire", "Log", "Fire Wall" };
+		hazard.unspawnedFillerTypes = new[] { "Chair", "Table" };
+		KittyLine(tile, new Vector3(0, 1.6f, 2), 4, 0, 0, 1);
+		KittyLine(tile, new Vector3(0, 0, -6), 6, 1, 0, 2);
+		SpawnedParticleSystem smoke = Marker("Smoke", tile, new Vector3(0, 4, 0)).AddComponent<SpawnedParticleSystem>();
+		smoke.spawnPool = "Effects";
+		smoke.particleType = "Smoke";
+		smoke.spawnAsChild = true;
+		return tile;
+	}
+
+	// a line of kitty pickups along the run: between min and max of them in the slots of division div
+	static void KittyLine(GameObject tile, Vector3 position, float length, int div, int min, int max)
+	{
+		LinearRandomKittyPickupSpawner line = Marker("Kitty Line", tile, position).AddComponent<LinearRandomKittyPickupSpawner>();
+		line.spawnerLength = length;
+		line.divSpawnMins[div] = min;
+		line.divSpawnMaxs[div] = max;
+	}
+
+	// the hazards (fires and bushes a slide smashes, logs and fire walls to jump), the furniture and the powerups
+	static void BuildZonePools()
+	{
+		Pool("Hazards", Obstacle("Fire", "Fire", true, 1, 0.8f, MissionManager.GoalType.SmashFire), Obstacle("Bush", "Stumble", true, 1, 0.8f, MissionManager.GoalType.BreakBushes),
+			Obstacle("Log", "Knockback", false, -1, 0.6f, 0), Obstacle("Fire Wall", "Fire", false, -1, 1f, 0));
+		Pool("Fillers", Prefab("Chair"), Prefab("Table"), Prefab("Picture Frame"));
+		Pool("Powerups", Powerup("Health Pickup", PowerupPickup.PowerupType.Health), Powerup("Invuln Pickup", PowerupPickup.PowerupType.Invuln),
+			Powerup("Kitty Magnet Pickup", PowerupPickup.PowerupType.KittyMagnet));
+	}
+
+	// a trigger box across the path that hurts and knocks the runner (stumble > 0 forward, < 0 back); a smashable one
+	// gives points and the goal when smashed and goes back to its pool; fires burn with flames
+	static GameObject Obstacle(string name, string damageType, bool smashable, float stumble, float height, MissionManager.GoalType goal)
+	{
+		GameObject obstacle = Prefab(name);
+		Box(obstacle, new Vector3(0, height / 2, 0), new Vector3(2, height, 0.6f), true);
+		ObstructionDamager damager = obstacle.AddComponent<ObstructionDamager>();
+		damager.damageType = damageType;
+		damager.isSmashable = smashable;
+		damager.stumbleForceMultiplier = stumble;
+		damager.smashSound = Sound(name + " Smash");
+		if (smashable)
+		{
+			obstacle.AddComponent<GivePointsWhenSmashed>();
+			obstacle.AddComponent<DespawnWhenSmashed>();
+			obstacle.AddComponent<MissionGoalWhenSmashed>().goalType = goal;
+		}
+		if (damageType != "Fire") return obstacle;
+		SpawnedParticleSystem flames = Make("Flames", obstacle).AddComponent<SpawnedParticleSystem>();
+		flames.spawnPool = "Effects";
+		flames.particleType = "Flames";
+		flames.spawnAsChild = true;
+		return obstacle;
+	}
+
+	static GameObject Powerup(string name, PowerupPickup.PowerupType type)
+	{
+		GameObject powerup = Prefab(name);
+		Box(powerup, new Vector3(0, 0.5f, 0), Vector3.one, true);
+		PowerupPickup pickup = powerup.AddComponent<PowerupPickup>();
+		pickup.type = type;
+		pickup.collectedSound = Sound(name + " Collected");
+		pickup.collectedEffect = "Powerup Sparkle";
+		pickup.collectedEffectPool = "Effects";
+		return powerup;
 	}
 }

@@ -89,6 +89,7 @@ public class ZoneTests
 	public void TilesComeAheadAndGoBehindThenTheFirehouseAndTheChoiceHallway()
 	{
 		Play.Start("Cozy Cottage");
+		WangManager.Singleton.wangTileTypes = new[] { "Hallway", "Stairs Up", "Stairs Down" };
 		HazardManager.Singleton.levelLengths[0] = 5;
 		Play.Run(0.2f);
 		Assert.Contains("label Hazard Label: HAZARD LEVEL 1", Show());
@@ -307,6 +308,7 @@ public class ZoneTests
 	public void EachTileLaidMatchesTheBorderOfTheOneBefore()
 	{
 		Play.Start("Cozy Cottage");
+		WangManager.Singleton.wangTileTypes = new[] { "Hallway", "Stairs Up", "Stairs Down" };
 		var laid = Laid(36);
 		Assert.Equal(new[] { "Firehouse(Clone)", "Choice Hallway(Clone)" }, laid.Skip(laid.Count - 2).Select(t => t.name));
 		for (int i = 1; i < laid.Count - 2; i++)

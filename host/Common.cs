@@ -152,8 +152,7 @@ public static partial class Scenes
 		gui.healthBarRedPipType = "Red Pip";
 		gui.healthBarGrayPipType = "Gray Pip";
 		gui.fadeToBlackAnchorPrefab = Fade("Fade To Black", Color.clear, Color.black);
-		gui.fadeFromBlackAnchorPrefab = Fade("Fade From Black", Color.black, Color.clear);
-		gui.fadeFromBlackAnchorPrefab.GetComponent<FadeScreenHandler>().colorTween.callWhenFinished = "FadeInFinished";
+		gui.fadeFromBlackAnchorPrefab = Fade("Fade From Black", Color.black, Color.clear, "FadeInFinished");
 		gui.livesDisplayAnchorPrefab = LivesDisplay();
 		gui.continueScreenAnchorSetPrefab = ContinueScreen();
 		if (debug == null) return;
@@ -169,7 +168,7 @@ public static partial class Scenes
 	static GameObject Holder(GameObject managers, string name) { return managers ?? Prefab(name); }
 
 	// a full-screen texture whose colour tweens over a second; its receiver is the fade itself until GUIManager sets one
-	static GameObject Fade(string name, Color from, Color to)
+	static GameObject Fade(string name, Color from, Color to, string callWhenFinished = "")
 	{
 		GameObject fade = Prefab(name);
 		fade.AddComponent<UITexture>().color = from;
@@ -177,6 +176,7 @@ public static partial class Scenes
 		tween.from = from;
 		tween.to = to;
 		tween.eventReceiver = fade;
+		tween.callWhenFinished = callWhenFinished;
 		fade.AddComponent<FadeScreenHandler>().colorTween = tween;
 		return fade;
 	}

@@ -163,7 +163,6 @@ namespace UnityEngine
 				{
 					if (go.transform.parent != null || go.name != parts[0] || !go.activeInHierarchy) continue;
 					Transform t = go.transform.Find(string.Join("/", parts, 1, parts.Length - 1));
-					if (parts.Length == 1) return go;
 					if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
 				}
 				return null;

@@ -13,7 +13,8 @@ public static partial class Scenes
 		GameObject firehouse = FirehouseTile("Firehouse", false, tutorial);
 		RunRegion(firehouse, 40);
 		GameObject entrance = Make("Firehouse Entrance Region", firehouse);
-		Box(entrance, new Vector3(0, 2, -19), new Vector3(4, 4, 2), true);
+		// just before the main-room region, whose dive raises the hazard level: BeatLevel records the level beaten
+		Box(entrance, new Vector3(0, 2, -21), new Vector3(4, 4, 2), true);
 		entrance.AddComponent<SendMessageOnEnterAndExitRegion>().messageOnEnter = "EnteringFirehouse";
 		entrance.AddComponent<MissionGoalOnEnterRegion>().goalType = MissionManager.GoalType.BeatLevel;
 		BuildFirehousePools(FirstTile(), RunTile("Hallway", Border.BottomOpen, Border.BottomOpen, 0),
@@ -117,8 +118,8 @@ public static partial class Scenes
 		GameObject tile = RunTile("Burning Hallway", Border.BottomOpen, Border.BottomOpen, 0);
 		RandomHazardSpawner hazard = Marker("Hazard Spawner", tile, new Vector3(0, 0, 2)).AddComponent<RandomHazardSpawner>();
 		hazard.easyHazardTypes = new[] { "Fire", "Bush" };
-		hazard.mediumHazardTypes = new[] { "Fire", "Bush", "Log" };
-		hazard.hardHazardTypes = new[] { "Fire", "Log", "Fire Wall" };
+		hazard.mediumHazardTypes = new[] { "Fire", "Bush", "Log", "Raised Log", "Wall" };
+		hazard.hardHazardTypes = new[] { "Fire", "Log", "Fire Wall", "Raised Log", "Wall" };
 		hazard.unspawnedFillerTypes = new[] { "Chair", "Table" };
 		KittyLine(tile, new Vector3(0, 1.6f, 2), 4, 0, 0, 1);
 		KittyLine(tile, new Vector3(0, 0, -6), 6, 1, 0, 2);
@@ -138,22 +139,32 @@ public static partial class Scenes
 		line.divSpawnMaxs[div] = max;
 	}
 
-	// the hazards (fires and bushes a slide smashes, logs and fire walls to jump), the furniture and the powerups
+	// the hazards (fires and bushes a slide smashes, logs, walls and fire walls to jump, a raised log to slide under),
+	// the furniture and the powerups
 	static void BuildZonePools()
 	{
-		Pool("Hazards", Obstacle("Fire", "Fire", true, 1, 0.8f, MissionManager.GoalType.SmashFire), Obstacle("Bush", "Stumble", true, 1, 0.8f, MissionManager.GoalType.BreakBushes),
-			Obstacle("Log", "Knockback", false, -1, 0.6f, 0), Obstacle("Fire Wall", "Fire", false, -1, 1f, 0));
+		// the logs' goals: a jump that clears a log takes the runner's head (0.95 above his feet) through the box over its
+		// back edge, one that comes down on it meets the back of its top, a slide under the raised log the back of the space
+		// beneath it; a runner who runs into a log is knocked back before he reaches its back
+		GameObject log = Obstacle("Log", "Stumble", false, -1, 0, 0.6f, 0);
+		GoalRegion(log, MissionManager.GoalType.JumpLog, new Vector3(0, 3.55f, 0.45f), new Vector3(2, 4, 0.3f));
+		GoalRegion(log, MissionManager.GoalType.TouchLog, new Vector3(0, 0.7f, 0.225f), new Vector3(2, 0.2f, 0.15f));
+		GameObject raisedLog = Obstacle("Raised Log", "Stumble", false, -1, 0.8f, 0.4f, 0);
+		GoalRegion(raisedLog, MissionManager.GoalType.SlideUnderLog, new Vector3(0, 0.35f, 0.225f), new Vector3(2, 0.7f, 0.15f));
+		Pool("Hazards", Obstacle("Fire", "Fire", true, 1, 0, 0.8f, MissionManager.GoalType.SmashFire),
+			Obstacle("Bush", "Stumble", true, 1, 0, 0.8f, MissionManager.GoalType.BreakBushes), log, raisedLog,
+			Obstacle("Wall", "Knockback", false, -1, 0, 1f, 0), Obstacle("Fire Wall", "Fire", false, -1, 0, 1f, 0));
 		Pool("Fillers", Prefab("Chair"), Prefab("Table"), Prefab("Picture Frame"));
 		Pool("Powerups", Powerup("Health Pickup", PowerupPickup.PowerupType.Health), Powerup("Invuln Pickup", PowerupPickup.PowerupType.Invuln),
 			Powerup("Kitty Magnet Pickup", PowerupPickup.PowerupType.KittyMagnet));
 	}
 
-	// a trigger box across the path that hurts and knocks the runner (stumble > 0 forward, < 0 back); a smashable one
-	// gives points and the goal when smashed and goes back to its pool; fires burn with flames
-	static GameObject Obstacle(string name, string damageType, bool smashable, float stumble, float height, MissionManager.GoalType goal)
+	// a trigger box across the path from bottom up that hurts and knocks the runner (stumble > 0 forward, < 0 back); a
+	// smashable one gives points and the goal when smashed and goes back to its pool; fires burn with flames
+	static GameObject Obstacle(string name, string damageType, bool smashable, float stumble, float bottom, float height, MissionManager.GoalType goal)
 	{
 		GameObject obstacle = Prefab(name);
-		Box(obstacle, new Vector3(0, height / 2, 0), new Vector3(2, height, 0.6f), true);
+		Box(obstacle, new Vector3(0, bottom + height / 2, 0), new Vector3(2, height, 0.6f), true);
 		ObstructionDamager damager = obstacle.AddComponent<ObstructionDamager>();
 		damager.damageType = damageType;
 		damager.isSmashable = smashable;
@@ -171,6 +182,14 @@ public static partial class Scenes
 		flames.particleType = "Flames";
 		flames.spawnAsChild = true;
 		return obstacle;
+	}
+
+	// a region of an obstacle that counts a goal when the runner enters it
+	static void GoalRegion(GameObject obstacle, MissionManager.GoalType goal, Vector3 center, Vector3 size)
+	{
+		GameObject region = Make(goal + " Region", obstacle);
+		Box(region, center, size, true);
+		region.AddComponent<MissionGoalOnEnterRegion>().goalType = goal;
 	}
 
 	static GameObject Powerup(string name, PowerupPickup.PowerupType type)

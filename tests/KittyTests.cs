@@ -152,7 +152,7 @@ public class KittyTests
 	public void AnObstacleHurtsKnocksBackAndSparesTheRunnerForASecond()
 	{
 		RunnerSoul soul = Start(("TakeMoreDamageAbilityLevel", 3));
-		Hazard("Log", 1.5f);
+		Hazard("Wall", 1.5f);
 		Hazard("Bush", 1.8f);
 		Hazard("Fire", 2.1f);
 		Play.Run(0.25f);
@@ -160,6 +160,33 @@ public class KittyTests
 		Assert.Equal(new[] { 1, 0, 0 }, new[] { Progress(Goal.HitWall), Progress(Goal.Stumble), Progress(Goal.GetBurned) });
 		Assert.True(Playing("Pained Rebound"));
 		Assert.True(soul.GetComponent<CharacterController>().velocity.z < 0);
+	}
+
+	// an obstacle well ahead: runs until it is the given time ahead of the runner, presses the button, runs on for a
+	// second and lets the obstacle go back to its pool
+	static void PressBefore(string type, float seconds, string button)
+	{
+		Transform obstacle = Hazard(type, 12);
+		CharacterController body = Runner.GetComponent<CharacterController>();
+		while ((obstacle.position.z - 0.6f - Runner.position.z) / body.velocity.z > seconds) PlayerLoop.Step();
+		Commands.Execute("press " + button);
+		Play.Run(1);
+		PoolManager.Pools["Hazards"].Despawn(obstacle);
+	}
+
+	[Fact]
+	public void LogsCountAJumpOverOneALandingOnItsTopASlideUnderTheRaisedOneAndAStumble()
+	{
+		Start(("TakeMoreDamageAbilityLevel", 3));
+		Goal[] goals = { Goal.JumpLog, Goal.TouchLog, Goal.SlideUnderLog, Goal.Stumble };
+		PressBefore("Log", 0.2f, "BUTTON_A");
+		Assert.Equal(new[] { 1, 0, 0, 0 }, goals.Select(Progress));
+		PressBefore("Log", 0.42f, "BUTTON_A");
+		Assert.Equal(new[] { 1, 1, 0, 1 }, goals.Select(Progress));
+		PressBefore("Raised Log", 0.1f, "BUTTON_X");
+		Assert.Equal(new[] { 1, 1, 1, 1 }, goals.Select(Progress));
+		HitBy("Log");
+		Assert.Equal(new[] { 1, 1, 1, 2 }, goals.Select(Progress));
 	}
 
 	[Fact]
@@ -335,15 +362,15 @@ public class KittyTests
 
 	[Theory]
 	[InlineData(1, new[] { "Fire", "Bush" })]
-	[InlineData(5, new[] { "Fire", "Bush", "Log" })]
-	[InlineData(8, new[] { "Fire", "Log", "Fire Wall" })]
+	[InlineData(5, new[] { "Fire", "Bush", "Log", "Raised Log", "Wall" })]
+	[InlineData(8, new[] { "Fire", "Log", "Fire Wall", "Raised Log", "Wall" })]
 	public void AHazardSpawnerPicksFromItsLevelsTierOrFurniture(int level, string[] tier)
 	{
 		Start(("CurHazardLevel", level));
 		SpawnPool tiles = PoolManager.Pools["Wang Tiles"];
 		var hazards = new HashSet<string>();
 		var fillers = new HashSet<string>();
-		for (int i = 0; i < 40; i++)
+		for (int i = 0; i < 100; i++)
 		{
 			Transform tile = tiles.Spawn(tiles.prefabs["Burning Hallway"], new Vector3(50, 0, 0), Quaternion.identity);
 			hazards.UnionWith(Active("Hazards").Select(h => h.name.Replace("(Clone)", "")));

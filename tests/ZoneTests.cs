@@ -202,6 +202,31 @@ public class ZoneTests
 		Assert.Contains("label Hazard Label: HAZARD LEVEL 2", Show());
 	}
 
+	// mission 6, "The New Hope": reach the firehouse on level 2
+	[Fact]
+	public void BeatingALevelCountsTheLevelBeatenTowardTheMission()
+	{
+		Start("Cozy Cottage", ("Cur First Mission Index", 6));
+		HazardManager.Singleton.levelLengths[0] = 3;
+		Play.Run(12);
+		Commands.Execute("click Continue Button");
+		Play.Run(5);
+		string shown = Show();
+		Assert.Contains("label Name: The New Hope", shown);
+		Assert.Contains("label Progress: 1/2", shown);
+
+		int gk = PlayerPrefs.GetInt("CurGoldenKittyCredit");
+		PlayerLoop.LoadNow("Cozy Cottage");
+		WangManager.Singleton.wangTileTypes = new[] { "Hallway" };
+		HazardManager.Singleton.levelLengths[1] = 3;
+		Play.Run(14);
+		Commands.Execute("click Continue Button");
+		Play.Run(2);
+		Assert.Contains("label Progress: 2/2", Show());
+		Assert.Equal(gk + 2, PlayerPrefs.GetInt("CurGoldenKittyCredit"));
+		Assert.Equal('1', PlayerPrefs.GetString("Mission Complete States")[6]);
+	}
+
 	[Fact]
 	public void TheTutorialZoneEndsWithTheEndOfTutorialSequence()
 	{

@@ -1,4 +1,4 @@
-// The host's typed commands, one a line: run, press, hold, release, click, suspend, show, quit.
+// The host's typed commands, one a line: run, press, hold, release, click, slide, suspend, show, quit.
 using System;
 using System.Globalization;
 using UnityEngine;
@@ -36,6 +36,9 @@ public static class Commands
 			case "click":
 				Click(arg);
 				return true;
+			case "slide":
+				Slide(arg);
+				return true;
 			case "suspend":
 				Suspend();
 				return true;
@@ -55,6 +58,20 @@ public static class Commands
 		if (target != null) target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 		else if (GUILayout.shown.Contains(name)) GUILayout.clicked = name;
 		else { Console.WriteLine("nothing to click named " + name); return; }
+		PlayerLoop.Step();
+	}
+
+	// a UISlider of that name dragged to a value from 0 to 1; one frame passes
+	static void Slide(string arg)
+	{
+		int space = arg.LastIndexOf(' ');
+		string name = space < 0 ? arg : arg.Substring(0, space);
+		GameObject target = GameObject.Find(name) ?? GameObject.Find(name + "(Clone)");
+		UISlider slider = target == null ? null : target.GetComponent<UISlider>();
+		float value;
+		if (slider == null) { Console.WriteLine("no slider named " + name); return; }
+		if (!float.TryParse(arg.Substring(space + 1), NumberStyles.Float, CultureInfo.InvariantCulture, out value)) { Console.WriteLine("slide NAME VALUE"); return; }
+		slider.sliderValue = Mathf.Clamp01(value);
 		PlayerLoop.Step();
 	}
 

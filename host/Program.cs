@@ -10,7 +10,7 @@ public static class Program
 		PlayerLoop.LoadNow(args.Length > 0 ? args[0] : "Startup");
 		string line;
 		while ((line = Console.ReadLine()) != null)
-			if (!Commands.Execute(line)) break;
+			if (!Commands.Execute(line) || PlayerLoop.quitting) break;
 		return 0;
 	}
 }

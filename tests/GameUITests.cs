@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -15,10 +16,11 @@ public class GameUITests
 
 	static RunnerSoul Soul { get { return GameObject.Find("Player").GetComponent<RunnerSoul>(); } }
 
-	// a zone run under way for half a second
+	// a zone run under way for half a second, on plain hallways: no hazard comes in the way
 	static void Zone(Action setup = null)
 	{
 		Play.Start("Cozy Cottage", setup);
+		WangManager.Singleton.wangTileTypes = new[] { "Hallway" };
 		Play.Run(0.5f);
 	}
 
@@ -96,12 +98,12 @@ public class GameUITests
 	public void VolumesAndInputOptionsAreSetAndKeptAfterARestart()
 	{
 		PauseInTheHub();
-		PauseScreenHandler pause = UnityEngine.Object.FindObjectOfType<PauseScreenHandler>();
-		pause.musicVolumeSlider.sliderValue = 0.25f;
-		pause.soundsVolumeSlider.sliderValue = 0.5f;
+		Play.Do("slide Music Volume Slider 0.25");
+		Play.Do("slide Sounds Volume Slider 0.5");
 		Play.Do("click Reverse Inputs Checkbox");
 		Play.Do("click Buttons Visible Checkbox");
 		Assert.Equal(0.25f, MusicManager.Singleton.MusicVolume);
+		Assert.Equal(0.25f, MusicManager.Singleton.audioSourceComp.volume);
 		Assert.Equal(0.5f, PlayerPrefs.GetFloat("SoundsVolume"));
 		Assert.True(GUIManager.Singleton.IsInputReversed && GUIManager.Singleton.AreInputButtonsVisible);
 		Play.Do("click Reset Progress Button");
@@ -118,6 +120,7 @@ public class GameUITests
 	public void GermanTurnsTheHazardSignAtOnceAndTheTextsBuiltAfterwardsIntoGerman()
 	{
 		Play.Start("Cozy Cottage", Play.Returning);
+		WangManager.Singleton.wangTileTypes = new[] { "Hallway" };
 		HazardManager.Singleton.levelLengths[0] = 3;
 		Play.Run(0.5f);
 		Play.Do("press BUTTON_PLUS");
@@ -137,7 +140,7 @@ public class GameUITests
 	{
 		PauseInTheHub();
 		Play.Do("click Extras Button");
-		foreach (string button in new[] { "Email", "Facebook", "Twitter", "Leaderboards", "Restore Purchases", "Quit" })
+		foreach (string button in new[] { "Email", "Facebook", "Twitter", "Leaderboards", "Restore Purchases" })
 			Play.Do("click " + button + " Button");
 		Play.Run(1.1f);
 		Assert.Contains("Opening URL mailto:support@gamestudio.example", Play.Log);
@@ -145,7 +148,16 @@ public class GameUITests
 		Assert.Contains("Opening URL http://twitter.com/ExampleStudio", Play.Log);
 		Assert.Contains("Social: leaderboard UI requested", Play.Log);
 		Assert.Contains("Billing: Error_Nonspecific for restore", Play.Log);
+	}
+
+	[Fact]
+	public void QuitEndsTheHostAfterTheFrameItWasCalledIn()
+	{
+		Play.Start("Initial Firehouse", Play.Returning);
+		Console.SetIn(new StringReader("run 3\npress BUTTON_PLUS\nrun 0.5\nclick Extras Button\nclick Quit Button\nshow\n"));
+		Assert.Equal(0, Program.Main(new[] { "Initial Firehouse" }));
 		Assert.Contains("Application quit", Play.Log);
+		Assert.DoesNotContain("scene:", Play.Log);
 	}
 
 	[Fact]
@@ -220,6 +232,24 @@ public class GameUITests
 		Play.Run(4f);
 		Assert.True(Shown("UI Run Button"));
 		Assert.False(GameStateManager.Singleton.DeathCelebrationRequired);
+	}
+
+	[Fact]
+	public void InAZoneHomeKeepsThePauseMenuAndAResetFromItLeavesNoGameUIBehindTheDeath()
+	{
+		Zone();
+		Play.Do("press BUTTON_PLUS");
+		Play.Do("suspend");
+		float z = Soul.transform.position.z;
+		Play.Run(1f);
+		Assert.True(Paused);
+		Assert.Equal(z, Soul.transform.position.z);
+
+		Play.Do("click Reset Hazard Level Button");
+		Play.Run(3.2f);
+		Assert.Equal("0 LIVES", Play.Text("Lives Label"));
+		Assert.True(GUIManager.Singleton.IsEmptyUIActive());
+		Assert.False(Shown("UI Pause Button") || Shown("UI Jump Button") || Shown("UI Slide Button"));
 	}
 
 	[Fact]

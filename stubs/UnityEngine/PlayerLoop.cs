@@ -12,6 +12,8 @@ namespace UnityEngine
 
 		// scene name -> builder that creates the scene's objects (filled by the host)
 		public static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
+		// set by Application.Quit: the frame that called it ends, then the player stops
+		public static bool quitting;
 		// engine parts that work once a frame before the scripts' Update (collision, input...)
 		internal static readonly List<Action> beforeUpdate = new List<Action>();
 		// engine parts that work once a frame after LateUpdate (animation, tweens...)
@@ -172,7 +174,7 @@ namespace UnityEngine
 		public static void Run(float seconds)
 		{
 			int frames = (int)Math.Round(seconds / FrameTime);
-			for (int i = 0; i < frames; i++) Step();
+			for (int i = 0; i < frames && !quitting; i++) Step();
 		}
 
 		static void Call(string method)
@@ -242,6 +244,7 @@ namespace UnityEngine
 			destroyQueue.Clear();
 			pendingLevel = null;
 			loading = 0;
+			quitting = false;
 			Time.Reset();
 			PlayerPrefs.Reload();
 			WiiUCore.homeMenuEnabled = true;

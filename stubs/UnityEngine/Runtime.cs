@@ -59,7 +59,7 @@ namespace UnityEngine
 			PlayerLoop.RequestLoad(name);
 		}
 		public static void OpenURL(string url) { Debug.Log("Opening URL " + url); }
-		public static void Quit() { Debug.Log("Application quit"); }
+		public static void Quit() { Debug.Log("Application quit"); PlayerLoop.quitting = true; }
 	}
 
 	// Values persist in one file: Save writes it, the start reads it. UNITY_PLAYERPREFS names the file.

@@ -209,6 +209,7 @@ public class GUIManager : MonoBehaviour {
         // e.g. empty UI to empty UI, or game playing to game playing when
         // I'm moving into a new room, I need to despawn-if-existing.
         DespawnUI();
+        if (curSpawnedUIType != UIType) DespawnUI();
 
         if (curSpawnedUI == null) {
             SpawnPool uiPool = null;

@@ -76,8 +76,6 @@ public class SpawnPool : MonoBehaviour
 		else delayed.Add(new KeyValuePair<Transform, float>(instance, Time.time + seconds));
 	}
 
-	public bool IsSpawned(Transform instance) { return instance != null && spawned.Contains(instance); }
-
 	// forgets copies destroyed with the objects they were parented to
 	void Purge()
 	{

@@ -15,7 +15,6 @@ namespace UnityEngine
 		Transform transformComp;
 		string tagName = "";
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -23,10 +22,6 @@ namespace UnityEngine
 			transformComp.Attach(this);
 			components.Add(transformComp);
 			PlayerLoop.Register(this);
-		}
-		public GameObject(string name, params Type[] componentTypes) : this(name)
-		{
-			foreach (Type t in componentTypes) AddComponent(t);
 		}
 
 		public GameObject gameObject { get { return this; } }
@@ -178,7 +173,6 @@ namespace UnityEngine
 				if (go.CompareTag(tag) && go.activeInHierarchy) return go;
 			return null;
 		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 
 		public static GameObject[] FindGameObjectsWithTag(string tag)
 		{

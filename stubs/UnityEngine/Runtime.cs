@@ -14,7 +14,6 @@ namespace UnityEngine
 		public static float time { get; private set; }
 		public static float deltaTime { get { return frame * scale; } }
 		public static float realtimeSinceStartup { get; private set; }
-		public static int frameCount { get; private set; }
 		public static float timeScale
 		{
 			get { return scale; }
@@ -25,12 +24,9 @@ namespace UnityEngine
 		{
 			time += deltaTime;
 			realtimeSinceStartup += frame;
-			frameCount++;
 		}
-		internal static void Reset() { time = 0; realtimeSinceStartup = 0; frameCount = 0; scale = 1f; }
+		internal static void Reset() { time = 0; realtimeSinceStartup = 0; scale = 1f; }
 	}
-
-	public enum LogType { Error, Assert, Warning, Log, Exception }
 
 	public static class Debug
 	{
@@ -123,7 +119,6 @@ namespace UnityEngine
 
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
 		public static void DeleteKey(string key) { Values.Remove(key); }
-		public static void DeleteAll() { Values.Clear(); }
 
 		public static void SetInt(string key, int value) { Values[key] = value; }
 		public static void SetFloat(string key, float value) { Values[key] = value; }

@@ -51,10 +51,13 @@ public static class Commands
 		}
 	}
 
+	// the active object of that name, or a copy of the prefab of that name
+	static GameObject Active(string name) { return GameObject.Find(name) ?? GameObject.Find(name + "(Clone)"); }
+
 	// an NGUI click on the active object of that name, else the GUILayout button of that text; one frame passes
 	static void Click(string name)
 	{
-		GameObject target = GameObject.Find(name) ?? GameObject.Find(name + "(Clone)");
+		GameObject target = Active(name);
 		if (target != null) target.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 		else if (GUILayout.shown.Contains(name)) GUILayout.clicked = name;
 		else { Console.WriteLine("nothing to click named " + name); return; }
@@ -66,7 +69,7 @@ public static class Commands
 	{
 		int space = arg.LastIndexOf(' ');
 		string name = space < 0 ? arg : arg.Substring(0, space);
-		GameObject target = GameObject.Find(name) ?? GameObject.Find(name + "(Clone)");
+		GameObject target = Active(name);
 		UISlider slider = target == null ? null : target.GetComponent<UISlider>();
 		float value;
 		if (slider == null) { Console.WriteLine("no slider named " + name); return; }

@@ -261,6 +261,14 @@ public class KittyTests
 		Assert.Equal(1, Progress(Goal.Stumble));
 		Play.Run(1);
 		Assert.True(Runner.position.z > wall.transform.position.z);
+
+		// a runner it knocks down for good comes to rest and is not hurt again for lying still
+		wall.transform.position = Ahead(3) + new Vector3(0, 0.5f, 0);
+		Play.Run(2);
+		Assert.Equal(0, soul.CurHealth);
+		int stumbles = Progress(Goal.Stumble);
+		Play.Run(3);
+		Assert.Equal(stumbles, Progress(Goal.Stumble));
 	}
 
 	[Fact]

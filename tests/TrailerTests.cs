@@ -137,6 +137,12 @@ public class TrailerTests
 		Assert.True(player.position.z > 30);
 		Assert.True(Vector3.Distance(velocity.transform.position, player.position + new Vector3(10, 2, 0)) < 1f, velocity.transform.position + " " + player.position);
 		Assert.InRange(Quaternion.Angle(velocity.transform.rotation, Quaternion.LookRotation(Vector3.left)), 0f, 0.1f);
+
+		// a target below, behind and to the left of it is eased to as well, not jumped to
+		Vector3 from = velocity.transform.position;
+		velocity.SetTargetPosition(from - Vector3.one, Vector3.zero);
+		PlayerLoop.Step();
+		Assert.InRange(Vector3.Distance(velocity.transform.position, from), 0.01f, 0.2f);
 	}
 
 	[Fact]

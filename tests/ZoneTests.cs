@@ -293,6 +293,19 @@ public class ZoneTests
 	}
 
 	[Fact]
+	public void AtTheTopJumpTierEachJumpCountsOnceTowardSuperJumpsAndAPressInTheAirNone()
+	{
+		Start("Cozy Cottage", ("ChargeJumpAbilityLevel", 2));
+		Play.Run(0.5f);
+		Commands.Execute("press BUTTON_A");
+		Play.Run(0.3f);
+		Assert.True(Runner.IsJumping());
+		Commands.Execute("press BUTTON_A");
+		Play.Run(0.1f);
+		Assert.Equal(1, MissionManager.Singleton.GetProgressTowardGoal(MissionManager.GoalType.SuperJump));
+	}
+
+	[Fact]
 	public void ASlideLastsWhileTheHeadSpaceIsBlocked()
 	{
 		Transform player = Start("Cozy Cottage");

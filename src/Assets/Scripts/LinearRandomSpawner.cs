@@ -59,6 +59,7 @@ public class LinearRandomSpawner : MonoBehaviour
 			divSpawnMaxs.Length != numDivSpawns)
 		{
 			print("Error: LinearRandomSpawner '" + this.gameObject.name + "' has an inconsistent number of spawn divisions vs spawn counts - the two arrays must match the size of numDivSpawns. Results will be inconsistent.");
+			return;
 		}
 
 		// base position of our spawner

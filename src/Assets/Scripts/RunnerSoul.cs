@@ -421,8 +421,8 @@ public class RunnerSoul : MonoBehaviour
 		// default is 10 seconds
 		float invulnAmount = 10.0f;
 		
-		// kitty magnet pickup upgrade level
-		if(GameStateManager.Singleton.KittyMagnetPickupLevel >= 3)
+		// invuln pickup upgrade level
+		if(GameStateManager.Singleton.InvulnPickupLevel >= 3)
 		{
 			// double the length of the invuln
 			invulnAmount *= 2.0f;	

@@ -44,6 +44,7 @@ public class SideScrollingCamera : MonoBehaviour
 			targetSideScrollingComp = null;
 			print("Error - SideScrollingCamera '" + gameObject.name + "' was targetted at object '" +
 			      targetObject.name + "', which has no SideScrollingRunnerMovement component. Call failed.");
+			targetObject = null;
 					
 			return;
 		}

@@ -58,15 +58,15 @@ public class VelocityCamera : MonoBehaviour
 		adjustedPosition.y += targetVel.y * deltaTime;
 		adjustedPosition.z += targetVel.z * deltaTime;
 		
-		if (adjustedPosition.x > posDiff.x)
+		if (Mathf.Abs(adjustedPosition.x) > Mathf.Abs(posDiff.x))
 		{
 			adjustedPosition.x = posDiff.x;
 		}
-		if (adjustedPosition.y > posDiff.y)
+		if (Mathf.Abs(adjustedPosition.y) > Mathf.Abs(posDiff.y))
 		{
 			adjustedPosition.y = posDiff.y; 
 		}
-		if (adjustedPosition.z > posDiff.z)
+		if (Mathf.Abs(adjustedPosition.z) > Mathf.Abs(posDiff.z))
 		{
 			adjustedPosition.z = posDiff.z;
 		}

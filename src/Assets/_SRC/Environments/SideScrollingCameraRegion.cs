@@ -54,7 +54,7 @@ public class SideScrollingCameraRegion : CameraRegion
 		
 		base.ActivateCamera(source);
 		
-		SideScrollingCamera sidescrollerComp = targetCamera.GetComponent<SideScrollingCamera>();
+		SideScrollingCamera sidescrollerComp = targetCamera ? targetCamera.GetComponent<SideScrollingCamera>() : null;
 		if (sidescrollerComp == null) {
 			print("Error - SideScrollingCameraRegion '" + gameObject.name +
 			      "' was somehow still pointed at an object with no SideScrollingCamera component at activation. Results will be very inconsistent.");

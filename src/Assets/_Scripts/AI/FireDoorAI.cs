@@ -103,6 +103,8 @@ public class FireDoorAI : MonoBehaviour
             return;
         }
         
+        bounceSoundCurVolume = bounceSoundMaxVolume;
+        
         if (openSound != null)
         {
             AudioSource.PlayClipAtPoint(openSound, transform.position, MusicManager.Singleton.SoundsVolume);

@@ -56,7 +56,7 @@ public class CameraRegion : MonoBehaviour {
 		
 		if(mainCamera != null) {
 			mainCamera.SendMessage("DeactivatingCamera", SendMessageOptions.DontRequireReceiver);
-			mainCamera.tag = string.Empty;
+			mainCamera.tag = "Untagged";
 			mainCamera.SetActive(false);
 		}
 		

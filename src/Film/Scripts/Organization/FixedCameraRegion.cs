@@ -31,6 +31,10 @@ public class FixedCameraRegion : CameraRegion {
     }
 
 	public override void ActivateCamera (GameObject source) {
+		if(targetCamera == null) {
+			return;
+		}
+		
 		Vector3 targetPos = targetCamera.gameObject.transform.position;
 		Quaternion targetRot =  targetCamera.gameObject.transform.rotation;
 		

@@ -174,7 +174,7 @@ public class SideScrollingRunnerAnimation : MonoBehaviour {
 				audioSourceComp.clip = effectSound;
 				audioSourceComp.Play();
 			} else {
-				audioSourceComp.PlayOneShot(effectSound, MusicManager.Singleton.SoundsVolume);
+				audioSourceComp.PlayOneShot(effectSound, 1.0f);
 			}
 		}
 		
@@ -198,8 +198,7 @@ public class SideScrollingRunnerAnimation : MonoBehaviour {
 				audioSourceComp.loop = false;
 				spawnedSlidingEffect = null;
 			}
-			
-			if(GameStateManager.Singleton.PerfSaverMode) {
+			else {
 				audioSourceComp.loop = false;
 			}
 			break;

@@ -31,6 +31,7 @@ public class PowerupPickup : MonoBehaviour
 		{
 			MetricsManager.Singleton.PickupDespawned(type,false);
 		}
+		wasCollected = false;
 		
 		// We don't own the references. We were just peeking.
 		parentSpawner = null;

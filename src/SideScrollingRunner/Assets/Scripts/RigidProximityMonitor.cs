@@ -29,14 +29,14 @@ public class RigidProximityMonitor : MonoBehaviour
 			if ( curRigid == null )
 			{
 				curRigidsInProximity.RemoveAt(rigidI);
-				rigidI = 0;
+				rigidI = -1;
 			}
 		}
 	}
 
     void OnTriggerEnter( Collider other )
 	{
-		if ( gameObject.transform.parent == other.gameObject )
+		if ( gameObject.transform.parent == other.transform )
 		{
 			return;
 		}
@@ -60,7 +60,7 @@ public class RigidProximityMonitor : MonoBehaviour
 	
     void OnTriggerExit( Collider other )
 	{
-		if ( gameObject.transform.parent == other.gameObject )
+		if ( gameObject.transform.parent == other.transform )
 		{
 			return;
 		}

@@ -29,14 +29,14 @@ public class SmashableProximityMonitor : MonoBehaviour
 			if ( curRigid == null || curRigid.activeInHierarchy == false )
 			{
 				curSmashablesInProximity.RemoveAt(rigidI);
-				rigidI = 0;
+				rigidI = -1;
 			}
 		}
 	}
 
     void OnTriggerEnter( Collider other )
 	{
-		if ( !other.gameObject.activeInHierarchy || gameObject.transform.parent == other.gameObject )
+		if ( !other.gameObject.activeInHierarchy || gameObject.transform.parent == other.transform )
 		{
 			return;
 		}
@@ -55,7 +55,7 @@ public class SmashableProximityMonitor : MonoBehaviour
 	
     void OnTriggerExit( Collider other )
 	{
-		if ( !other.gameObject.activeInHierarchy || gameObject.transform.parent == other.gameObject )
+		if ( !other.gameObject.activeInHierarchy || gameObject.transform.parent == other.transform )
 		{
 			return;
 		}

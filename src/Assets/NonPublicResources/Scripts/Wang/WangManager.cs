@@ -220,7 +220,7 @@ public class WangManager : MonoBehaviour
 				Vector3 relativePosition = playerObj.transform.position - spawnedTiles[spawnedTileRadius].transform.position;
 				if( relativePosition.magnitude >= spawnedTiles[spawnedTileRadius].tileLength/2.0f ) {
 					float dotResult = Vector3.Dot( relativePosition, spawnedTiles[spawnedTileRadius].transform.forward );
-					if( dotResult <= 0.0f ) {
+					if( dotResult <= 0.0f || spawnedTiles[spawnedTileRadius+1] == null ) {
 						return;
 					}
 					

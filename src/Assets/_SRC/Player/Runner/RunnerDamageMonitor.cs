@@ -88,6 +88,8 @@ public class RunnerDamageMonitor : MonoBehaviour
                 gameObject.SendMessage("KnockedBackByObstruction", 2.0f);
 		
                 ignoreDamageTimer = postDamageInvulnerabilityWindow;
+                belowSpeedThresholdTimer = 0.0f;
+                speedThresholdReached = false;
             }
         }
         else {

@@ -473,7 +473,7 @@ public class SideScrollingRunnerMovement : MonoBehaviour
 			// Apply a little gravity after landing 
 			// Makes it so that the player sticks to moving platforms downward
 			if (vertSpeed < 0)
-				vertSpeed = 0;
+				vertSpeed = -PhysicsGlobals.CharacterGravityConstant * deltaTime;
 		}
 		else
 		{
@@ -527,7 +527,7 @@ public class SideScrollingRunnerMovement : MonoBehaviour
 		    // adjust the final speed targets within the speed range and add our user controlled influence in
 		    horizSpeed = moveInput.x * Mathf.Lerp(HazardManager.Singleton.CurStartSpeed, HazardManager.Singleton.CurEndSpeed, runningRatio);
         }
-        else
+        else if (IsGrounded() || !IsJumping())
         {
             MissionManager.Singleton.AddProgressTowardGoal(MissionManager.GoalType.SuperJump, 1);
         }
@@ -797,7 +797,7 @@ public class SideScrollingRunnerMovement : MonoBehaviour
 			{
 				// orient towards where the character user/AI wants to move,    or in the case of infinite wall / pipe running, where the control lock wants to align
 				Vector3 moveDir;
-				if (horizSpeed != 0)
+				if (moveDirOverride.sqrMagnitude == 0)
 				    moveDir = sideScrollerComp.GetSideScrollingRight() * moveInput.x;
 				else
 					moveDir = moveDirOverride;
@@ -826,7 +826,7 @@ public class SideScrollingRunnerMovement : MonoBehaviour
 			            turnDampener = Mathf.Lerp(minTurnSpeed, maxTurnSpeed, turnDampener);
 
 						// and actually do the rotation
-						transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.LookRotation(moveDir), turnDampener);
+						transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.LookRotation(moveDir), turnDampener * deltaTime);
 					}
 				}
 
@@ -843,6 +843,7 @@ public class SideScrollingRunnerMovement : MonoBehaviour
 	void Jumping()
 	{
 		lastJumpTime = Time.time;
+		jumpingReachedApex = false;
 	}
 	
 	void JumpLanded()

@@ -43,7 +43,7 @@ public class PlayerSensitiveRegion : MonoBehaviour
 	
 	public void OnTriggerEnter( Collider other )
 	{
-		if ( !gameObject.activeInHierarchy || !other.gameObject.activeInHierarchy || other.gameObject.transform.parent == gameObject )
+		if ( !gameObject.activeInHierarchy || !other.gameObject.activeInHierarchy || other.gameObject.transform.parent == transform )
 		{
 			return;
 		}
@@ -56,7 +56,7 @@ public class PlayerSensitiveRegion : MonoBehaviour
 	
 	public void OnTriggerExit( Collider other )
 	{
-		if ( !gameObject.activeInHierarchy || !other.gameObject.activeInHierarchy || other.gameObject.transform.parent == gameObject )
+		if ( !gameObject.activeInHierarchy || !other.gameObject.activeInHierarchy || other.gameObject.transform.parent == transform )
 		{
 			return;
 		}

@@ -99,7 +99,7 @@ public class Trailer1CinematicOnEnterRegion : PlayerSensitiveRegion
 			if ( curStateTime > 0.0f )
 			{
 				textScreenAIComp.CloseDoor();
-				curState = 7;
+				curState = 8;
 				curStateTime = 0.0f;
 			}
 		}
@@ -137,7 +137,7 @@ public class Trailer1CinematicOnEnterRegion : PlayerSensitiveRegion
 	        {
 	            foundCamera.SendMessage("DeactivatingCamera",SendMessageOptions.DontRequireReceiver);
 	
-	            foundCamera.tag = string.Empty;
+	            foundCamera.tag = "Untagged";
 	            foundCamera.SetActive(false);	    
 	        }
 	        

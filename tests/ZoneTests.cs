@@ -202,11 +202,11 @@ public class ZoneTests
 		Assert.Contains("label Hazard Label: HAZARD LEVEL 2", Show());
 	}
 
-	// mission 6, "The New Hope": reach the firehouse on level 2
+	// mission 6, "The New Hope": reach the firehouse on level 2; mission 0, "It Begins", on level 1, in the second slot
 	[Fact]
 	public void BeatingALevelCountsTheLevelBeatenTowardTheMission()
 	{
-		Start("Cozy Cottage", ("Cur First Mission Index", 6));
+		Start("Cozy Cottage", ("Cur First Mission Index", 6), ("Cur Second Mission Index", 0));
 		HazardManager.Singleton.levelLengths[0] = 3;
 		Play.Run(12);
 		Commands.Execute("click Continue Button");
@@ -214,6 +214,8 @@ public class ZoneTests
 		string shown = Show();
 		Assert.Contains("label Name: The New Hope", shown);
 		Assert.Contains("label Progress: 1/2", shown);
+		// the second slot's "It Begins" takes the same progress
+		Assert.Equal('1', PlayerPrefs.GetString("Mission Complete States")[0]);
 
 		int gk = PlayerPrefs.GetInt("CurGoldenKittyCredit");
 		PlayerLoop.LoadNow("Cozy Cottage");

@@ -155,7 +155,7 @@ public class ZoneListManager : MonoBehaviour
 	
 	void Update ()
 	{
-		if(loadingScreen == null)
+		if(startLoading && loadingScreen == null)
 		{
 			Debug.LogError("LoadingScreen is null!");
 			LoadScene();

@@ -59,6 +59,8 @@ public class MainRoomScreenHandler : MonoBehaviour
 		DestroySkipStoreButton();
 		DestroyTextWindowElement();
 		DestroyLeaderboardElement();
+		DestroyEndOfLevelWindowElement();
+		DestroyAfterActionReportElement();
 		
 		DestroyFirstMissionElement();
 		DestroySecondMissionElement();

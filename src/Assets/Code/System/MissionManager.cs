@@ -400,7 +400,12 @@ public class MissionManager: MonoBehaviour {
 		{
 			curFirstMissionProgress += (int)GetProgressTowardGoal(curMission.type);
 		}
-		ClearProgressForGoal(curMission.type);
+		// a later slot with the same goal takes the same progress, and clears it
+		if ((curSecondMissionIndex < 0 || missionDefinitions[curSecondMissionIndex].type != curMission.type) &&
+		    (curThirdMissionIndex < 0 || missionDefinitions[curThirdMissionIndex].type != curMission.type))
+		{
+			ClearProgressForGoal(curMission.type);
+		}
 		
 		if (curFirstMissionProgress >= curMission.target)
 		{
@@ -523,7 +528,11 @@ public class MissionManager: MonoBehaviour {
 		{
 			curSecondMissionProgress += (int)GetProgressTowardGoal(curMission.type);
 		}
-		ClearProgressForGoal(curMission.type);
+		// the third slot, if it has the same goal, takes the same progress, and clears it
+		if (curThirdMissionIndex < 0 || missionDefinitions[curThirdMissionIndex].type != curMission.type)
+		{
+			ClearProgressForGoal(curMission.type);
+		}
 		
 		if (curSecondMissionProgress >= curMission.target)
 		{

@@ -75,6 +75,7 @@ public class LivesDisplayHandler : MonoBehaviour {
 		postReductionMessage = newPostReductionMessage;
 
 		timeToNewLives = 0;
+		hasDisplayedLivesReduction = false;
 		timeAutoHide = 0;
 	}
 
@@ -94,6 +95,7 @@ public class LivesDisplayHandler : MonoBehaviour {
 		postDisplayMessage = newPostDisplayMessage;
 
 		timeToNewLives = 0;
+		hasDisplayedLivesReduction = false;
 		timeAutoHide = 0;
 	}
 	

@@ -1057,7 +1057,7 @@ public class FirehouseMainRoomRegion : PlayerSensitiveRegion {
 			curSequenceTimer = 0f;
 			curSequenceState = 9;
 		} else if(curSequenceState == 7) {
-			string dailyRewardsText = "*DAILY REWARD: " + StoreScreenHandler.GKFontHeader + GameStateManager.Singleton.LargeDailyGKRewardAmount + StoreScreenHandler.GKSymbol + "[-]\n\n" + Localization.instance.Get("ID_DAILYREWARD_DESC_LARGE");
+			string dailyRewardsText = Localization.instance.Get("ID_DAILYREWARD") + " " + StoreScreenHandler.GKFontHeader + GameStateManager.Singleton.LargeDailyGKRewardAmount + StoreScreenHandler.GKSymbol + "[-]\n\n" + Localization.instance.Get("ID_DAILYREWARD_DESC_LARGE");
 						
 			mainRoomScreenHandlerComp.UpdateTextWindowElement(dailyRewardsText);
 			

@@ -213,7 +213,7 @@ public class GameStateManager : MonoBehaviour
 				numLives = value;
 
 				if(numLives < 0) numLives = 0;
-				PlayerPrefs.SetInt("NumLives", value);
+				PlayerPrefs.SetInt("NumLives", numLives);
 			}
 		}
 	}
@@ -809,6 +809,7 @@ public class GameStateManager : MonoBehaviour
 		} 
 		else
 		{
+			playerContinuedAfterDeath = false;
 			DeathCelebrationRequired = true;
 		}
 	}

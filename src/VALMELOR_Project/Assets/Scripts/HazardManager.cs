@@ -75,7 +75,7 @@ public class HazardManager : MonoBehaviour
 		singleton = this;
 
 		curHazardLevel = CurHazardLevel;
-		if(curHazardLevel > numHazardLevels)
+		if(curHazardLevel > numHazardLevels || curHazardLevel < 1)
 		{
 			MonoBehaviour.print("Error: Saved hazard level outside allowable values - resetting");
 			CurHazardLevel = 1;
@@ -86,7 +86,7 @@ public class HazardManager : MonoBehaviour
 	
 	public bool IncreaseHazardLevel()
 	{ 
-		if(CurHazardLevel < numHazardLevels)
+		if(curHazardLevel < numHazardLevels)
 		{
 			CurHazardLevel = curHazardLevel + 1;
 			return true;

@@ -26,6 +26,9 @@ public static class WiiUSaver {
 			Debug.Log("Wii U Save!");
 			PlayerPrefs.Save();
 			error = cmd.FlushQuota();
+			if (error != WiiUSave.FSStatus.FS_STATUS_OK) {
+				Debug.LogError("SavePlayerProfiles() ERROR! Reason: FlushQuota failed");
+			}
 		} else {
 			Debug.LogError("SavePlayerProfiles() ERROR! Reason: GetFreeSpaceSize failed");
 			return;

@@ -20,7 +20,7 @@ public class DespawnWhenSmashed : MonoBehaviour
 	public void Smashed()
 	{
 		if (parentSpawner != null)
-			parentSpawner.SendMessage("ForgetSpawnedObject", (object)gameObject);
+			parentSpawner.SendMessage("ForgetSpawnedObject", gameObject);
 
 		// super important that we forget ourselves before attempting to despawn ... otherwise we could get into a recursive despawning nightmare!
 		if (parentSpawnPool != string.Empty)

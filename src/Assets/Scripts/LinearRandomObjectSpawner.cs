@@ -26,7 +26,7 @@ public class LinearRandomObjectSpawner : LinearRandomSpawner
 		PoolManager.Pools.TryGetValue(spawnPoolName, out spawnPoolObj);
 		if (spawnPoolObj != null)
 		{
-			Transform prefabXForm = spawnPoolObj.prefabs[ objTypeToSpawn ] as Transform;
+			Transform prefabXForm = spawnPoolObj.prefabs[ objTypeToSpawn ];
 			if (prefabXForm != null)
 			{
 				spawnPool = spawnPoolName;

@@ -80,7 +80,7 @@ public class LinearRandomSpawner : MonoBehaviour
 			}
 
 			// so we spawn the x-eth fraction of the line length...
-			float fSpawnerDiv = spawnerLength / ((float)iDiv + 2.0f);
+			float fSpawnerDiv = spawnerLength / (iDiv + 2.0f);
 
 			// our divisions
 			int totalSpawnSpots = iDiv + 2 - 1;
@@ -126,7 +126,7 @@ public class LinearRandomSpawner : MonoBehaviour
 				}
 
 				// calc debug position for this"
-				Vector3 vDebugSpawnPos = vSpawnSpotStart + ( vDeltaToNextSpawnSpot * (float)spotIndex );
+				Vector3 vDebugSpawnPos = vSpawnSpotStart + ( vDeltaToNextSpawnSpot * spotIndex );
 				Quaternion vDebugSpawnRot = this.gameObject.transform.rotation;
 
 				// specialized spawning
@@ -258,7 +258,7 @@ public class LinearRandomSpawner : MonoBehaviour
 			}
 
 			// so we spawn the x-eth fraction of the line length...
-			float fSpawnerDiv = spawnerLength / ((float)iDiv + 2.0f);
+			float fSpawnerDiv = spawnerLength / (iDiv + 2.0f);
 
 			// our divisions
 			int iNumDrawDivs = iDiv + 2 - 1;

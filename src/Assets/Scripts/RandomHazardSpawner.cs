@@ -91,7 +91,7 @@ public class RandomHazardSpawner : MonoBehaviour
 			PoolManager.Pools.TryGetValue(hazardSpawnPool, out spawnPoolObj);
 			if (spawnPoolObj != null)
 			{
-				Transform prefabXForm = spawnPoolObj.prefabs[ hazardTypeToSpawn ] as Transform;
+				Transform prefabXForm = spawnPoolObj.prefabs[ hazardTypeToSpawn ];
 				if (prefabXForm != null)
 				{
 					spawnedObject = spawnPoolObj.Spawn(prefabXForm, this.transform.position, this.transform.rotation).gameObject;

@@ -41,7 +41,7 @@ public class RandomSpawner : MonoBehaviour
 			PoolManager.Pools.TryGetValue(spawnPool, out spawnPoolObj);
 			if (spawnPoolObj != null)
 			{
-				Transform prefabXForm = spawnPoolObj.prefabs[ objTypeToSpawn ] as Transform;
+				Transform prefabXForm = spawnPoolObj.prefabs[ objTypeToSpawn ];
 				if (prefabXForm != null)
 				{
 					spawnedObject = spawnPoolObj.Spawn(prefabXForm, this.transform.position, this.transform.rotation).gameObject;

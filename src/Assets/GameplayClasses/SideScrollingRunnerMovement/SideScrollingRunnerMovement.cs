@@ -21,7 +21,7 @@ public class SideScrollingRunnerMovement : MonoBehaviour
 	
 	// the 2d input we get from user (usually joystick)
 	[System.NonSerialized]
-	public Vector2 moveInput = (Vector2)new Vector3(1,0);
+	public Vector2 moveInput = new Vector2(1,0);
 	
 	// Make the script orient with the direction the character is moving
 	// The character will follow the last move direction

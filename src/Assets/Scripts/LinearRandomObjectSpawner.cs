@@ -11,7 +11,7 @@ public class LinearRandomObjectSpawner : LinearRandomSpawner
 
 	/** strings of the types for each subdivision's spawn.  Use for specializing the line.
 	 */
-	public string[] divSpawnTypes = new string[9];
+	public string[] divSpawnTypes = new string[numDivSpawns];
 
 	//-------------------------------------------------------------
 	// override of some functions in the base class,

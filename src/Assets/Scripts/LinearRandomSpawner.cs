@@ -23,8 +23,8 @@ public class LinearRandomSpawner : MonoBehaviour
 	 *
 	 * must be sized same as numDivSpawns
 	 */
-	public int[] divSpawnMins = new int[9],
-					divSpawnMaxs = new int[9];
+	public int[] divSpawnMins = new int[numDivSpawns],
+					divSpawnMaxs = new int[numDivSpawns];
 
 
 	/** array of list of objects per division that this spawner has instatiated.

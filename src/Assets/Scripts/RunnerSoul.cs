@@ -419,7 +419,7 @@ public class RunnerSoul : MonoBehaviour
 	public void InvulnPickedUp()
 	{
 		// default is 10 seconds
-		float invulnAmount = 10.0f;
+		float invulnAmount = LengthOfInvuln;
 		
 		// invuln pickup upgrade level
 		if(GameStateManager.Singleton.InvulnPickupLevel >= 3)
@@ -440,7 +440,7 @@ public class RunnerSoul : MonoBehaviour
 	public void KittyMagnetPickedUp()
 	{
 		// default is 10 seconds
-		float kittyMagnetAmount = 10.0f;
+		float kittyMagnetAmount = LengthOfKittyMagnet;
 		
 		// kitty magnet pickup upgrade level
 		if(GameStateManager.Singleton.KittyMagnetPickupLevel >= 3)

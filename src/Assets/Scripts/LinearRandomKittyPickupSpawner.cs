@@ -21,11 +21,11 @@ public class LinearRandomKittyPickupSpawner : LinearRandomSpawner
 	{
 		if (flattenRotation == true)
 		{
-			Vector3 vWorup = new Vector3(0.0f, 0.0f, 1.0f);
-			vWorup = spawnRot * vWorup;
-			vWorup.y = 0.0f;
-			vWorup.Normalize();
-			spawnRot = Quaternion.LookRotation(vWorup);
+			Vector3 vFlatForward = new Vector3(0.0f, 0.0f, 1.0f);
+			vFlatForward = spawnRot * vFlatForward;
+			vFlatForward.y = 0.0f;
+			vFlatForward.Normalize();
+			spawnRot = Quaternion.LookRotation(vFlatForward);
 		}
 
 		GameObject spawnedKittyPickup = KittyManager.Singleton.SpawnRandomKittyPickup(spawnPos, spawnRot);

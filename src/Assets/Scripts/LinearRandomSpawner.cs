@@ -125,13 +125,13 @@ public class LinearRandomSpawner : MonoBehaviour
 					}
 				}
 
-				// calc debug position for this"
-				Vector3 vDebugSpawnPos = vSpawnSpotStart + ( vDeltaToNextSpawnSpot * spotIndex );
-				Quaternion vDebugSpawnRot = this.gameObject.transform.rotation;
+				// calc spawn position for this
+				Vector3 vSpawnPos = vSpawnSpotStart + ( vDeltaToNextSpawnSpot * spotIndex );
+				Quaternion spawnRot = this.gameObject.transform.rotation;
 
 				// specialized spawning
 				string spawnPoolUsed;
-				GameObject spawnedObj = SpawnForDiv(iDiv, vDebugSpawnPos, vDebugSpawnRot, out spawnPoolUsed);
+				GameObject spawnedObj = SpawnForDiv(iDiv, vSpawnPos, spawnRot, out spawnPoolUsed);
 
 				// and put it in its spot
 				arrSpawnObjsThisDiv[spotIndex] = spawnedObj;

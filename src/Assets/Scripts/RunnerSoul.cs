@@ -147,7 +147,7 @@ public class RunnerSoul : MonoBehaviour
 				return false;
 			}
 			
-			if(sideScrollingRunnerPlayerAIComp.DesiredMoveDiection == 0)
+			if(sideScrollingRunnerPlayerAIComp.DesiredMoveDirection == 0)
 			{
 				return false;
 			}

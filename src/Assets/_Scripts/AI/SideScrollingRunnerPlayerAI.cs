@@ -47,7 +47,7 @@ public class SideScrollingRunnerPlayerAI : MonoBehaviour {
         }
     }
     
-    public float DesiredMoveDiection
+    public float DesiredMoveDirection
     {
         get
         {

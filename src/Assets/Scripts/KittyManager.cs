@@ -36,7 +36,7 @@ public class KittyManager : MonoBehaviour
 		}
 	}
 	
-	// ---------------- SpawnRandomKitty --------------
+	// ---------------- SpawnRandomKittyPickup --------------
 	public GameObject SpawnRandomKittyPickup(Vector3 pos, Quaternion rot)
 	{
 		if (GameStateManager.Singleton.ShouldSpawnGoldenKitty)
@@ -50,7 +50,7 @@ public class KittyManager : MonoBehaviour
 		}
 	}
 
-	// ---------------- SpawnRandomWalkingKitty --------------
+	// ---------------- SpawnRandomKitty --------------
 	public GameObject SpawnRandomKitty(Vector3 pos, Quaternion rot)
 	{
 		return SpawnKitty(GetRandomKittyType(), pos, rot);
@@ -61,13 +61,13 @@ public class KittyManager : MonoBehaviour
 		return SpawnIdlingKitty(GetRandomKittyType(), pos, rot);
 	}
 
-	// ---------------- SpawnGoldenKitty --------------
+	// ---------------- SpawnGoldenKittyPickup --------------
 	public GameObject SpawnGoldenKittyPickup(Vector3 pos, Quaternion rot)
 	{
 		return SpawnKittyPickup(goldenKittyType, pos, rot);
 	}
 
-	// ---------------- SpawnGoldenWalkingKitty --------------
+	// ---------------- SpawnGoldenKitty --------------
 	public GameObject SpawnGoldenKitty(Vector3 pos, Quaternion rot)
 	{
 		return SpawnKitty(goldenKittyType, pos, rot);
@@ -91,7 +91,7 @@ public class KittyManager : MonoBehaviour
 		return kittyObj;
 	}
 
-	// ---------------- SpawnWalkingKitty --------------
+	// ---------------- SpawnKitty --------------
 	public GameObject SpawnKitty(string kittyType, Vector3 pos, Quaternion rot)
 	{
 		GameObject kittyObj = GetKittyInstance(kittyType, pos, rot);
@@ -127,7 +127,7 @@ public class KittyManager : MonoBehaviour
 		}
 	}
 
-	// ---------------- ConvertToWalkingKitty --------------
+	// ---------------- ConvertToKitty --------------
 	public void ConvertToKitty(KittyPickup kittyPickupComp)
 	{
 		if (kittyPickupComp != null)

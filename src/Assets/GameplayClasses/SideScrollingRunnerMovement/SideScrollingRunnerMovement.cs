@@ -942,7 +942,7 @@ public class SideScrollingRunnerMovement : MonoBehaviour
 			if (ExecutionGlobals.DoDebugChecks)
 			{
 				if (curSideScrollingRegions.Contains(sideScrollerComp))
-					print ("Error - SideScrollingRegion '" + gameObject.name + "' somehow managed to get a side scrolling region added twice. This is bad.");
+					print ("Error - SideScrollingRunnerMovement '" + gameObject.name + "' somehow managed to get a side scrolling region added twice. This is bad.");
 			}
 
 			return;

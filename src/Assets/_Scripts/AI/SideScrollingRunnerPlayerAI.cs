@@ -136,7 +136,7 @@ public class SideScrollingRunnerPlayerAI : MonoBehaviour {
             stunnedInvulnWindowLeft = 0;
         }
         
-	    //if the player is touching a pickup zone, make him run in the direction set
+	    //if the player is touching a side scrolling region, make him run in the direction set
         ArrayList sideScrollingRegions = movementComp.GetCurSideScrollingRegions();
         SideScrollingRunnerRegion sideScrollingRegionInst = null;
         if (sideScrollingRegions.Count > 0 && manualInputEnabled)

@@ -29,7 +29,7 @@ public class RunnerDamageMonitor : MonoBehaviour
     {
         soulComp = gameObject.GetComponent<RunnerSoul>();
         if (soulComp == null) {
-            print("Error - SideScrollingRunnerMovement '" + gameObject.name + "' requires a RunnerSoul.");
+            print("Error - RunnerDamageMonitor '" + gameObject.name + "' requires a RunnerSoul.");
         }
 		
         controllerComp =  GetComponent<CharacterController>();

@@ -29,9 +29,7 @@ public class IdlingKittyAnimation : MonoBehaviour
     
     void Update() 
     {
-        float deltaTime = 0;
-        
-        deltaTime += Time.deltaTime;
+        float deltaTime = Time.deltaTime;
         
         UpdateMeshAnimations(deltaTime);
     }

@@ -123,8 +123,7 @@ public class MusicManager : MonoBehaviour
 	
 	private void Update()
 	{
-		float deltaTime = Time.deltaTime;
-		UpdateMusic(deltaTime);
+		UpdateMusic(Time.deltaTime);
 	}
 	
 	private void UpdateMusic(float deltaTime)

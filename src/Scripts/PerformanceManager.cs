@@ -105,6 +105,6 @@ public class PerformanceManager : MonoBehaviour {
 			total += fps;
 		}
 		
-		averageFPS = total / (float)framerateHistorySize;
+		averageFPS = total / framerateHistorySize;
 	}
 }

@@ -431,7 +431,7 @@ public class GameStateManager : MonoBehaviour
 		Debug.Log("Saved lastrewardDate!");
 		WiiUSaver.SaveToWiiU();
 
-		if((int)CurDailyReward < (int)DailyRewards.OneTimeRewards)
+		if(CurDailyReward < DailyRewards.OneTimeRewards)
 		{
 			CurDailyReward = DailyRewards.None;
 		}

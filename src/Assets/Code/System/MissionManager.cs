@@ -394,11 +394,11 @@ public class MissionManager: MonoBehaviour {
 		MissionDef curMission = missionDefinitions[curFirstMissionIndex];
 		if (curMission.type == GoalType.BeatLevel)
 		{
-			curFirstMissionProgress = (int)GetProgressTowardGoal(curMission.type);
+			curFirstMissionProgress = GetProgressTowardGoal(curMission.type);
 		}
 		else
 		{
-			curFirstMissionProgress += (int)GetProgressTowardGoal(curMission.type);
+			curFirstMissionProgress += GetProgressTowardGoal(curMission.type);
 		}
 		// a later slot with the same goal takes the same progress, and clears it
 		if ((curSecondMissionIndex < 0 || missionDefinitions[curSecondMissionIndex].type != curMission.type) &&
@@ -522,11 +522,11 @@ public class MissionManager: MonoBehaviour {
 		MissionDef curMission = missionDefinitions[curSecondMissionIndex];
 		if (curMission.type == GoalType.BeatLevel)
 		{
-			curSecondMissionProgress = (int)GetProgressTowardGoal(curMission.type);
+			curSecondMissionProgress = GetProgressTowardGoal(curMission.type);
 		}
 		else
 		{
-			curSecondMissionProgress += (int)GetProgressTowardGoal(curMission.type);
+			curSecondMissionProgress += GetProgressTowardGoal(curMission.type);
 		}
 		// the third slot, if it has the same goal, takes the same progress, and clears it
 		if (curThirdMissionIndex < 0 || missionDefinitions[curThirdMissionIndex].type != curMission.type)
@@ -650,11 +650,11 @@ public class MissionManager: MonoBehaviour {
 		MissionDef curMission = missionDefinitions[curThirdMissionIndex];
 		if (curMission.type == GoalType.BeatLevel)
 		{
-			curThirdMissionProgress = (int)GetProgressTowardGoal(curMission.type);
+			curThirdMissionProgress = GetProgressTowardGoal(curMission.type);
 		}
 		else
 		{
-			curThirdMissionProgress += (int)GetProgressTowardGoal(curMission.type);
+			curThirdMissionProgress += GetProgressTowardGoal(curMission.type);
 		}
 		ClearProgressForGoal(curMission.type);
 		

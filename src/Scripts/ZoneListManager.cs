@@ -25,7 +25,7 @@ public class ZoneListManager : MonoBehaviour
 		public string			descName;
 	}
 	
-	private List<ZoneDefinition>[]	zoneDefs = new List<ZoneDefinition>[10];
+	private List<ZoneDefinition>[]	zoneDefs = new List<ZoneDefinition>[HazardManager.numHazardLevels];
 	
 	private LoadingScreenUI			loadingScreen;
 	
@@ -37,7 +37,7 @@ public class ZoneListManager : MonoBehaviour
 	{
 		singleton = this;
 		
-		for(int i = 0; i < 10; i++)
+		for(int i = 0; i < HazardManager.numHazardLevels; i++)
 		{
 			if(zoneDefs[i] == null)
 			{
@@ -74,9 +74,9 @@ public class ZoneListManager : MonoBehaviour
 	{
 		int zoneHazardLevel = HazardManager.Singleton.CurHazardLevel - 1 + hazardAdjust;
 		
-		if(zoneHazardLevel >= 10)
+		if(zoneHazardLevel >= HazardManager.numHazardLevels)
 		{
-			zoneHazardLevel = 9;
+			zoneHazardLevel = HazardManager.numHazardLevels - 1;
 		}
 		else if(zoneHazardLevel < 0)
 		{

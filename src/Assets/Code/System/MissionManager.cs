@@ -702,8 +702,8 @@ public class MissionManager: MonoBehaviour {
 		MissionDef curMission = missionDefinitions[curThirdMissionIndex];
 		
 		missionName = curMission.name;
-		string txt_name = (int)curMission.type + 1 <= 9 ? "ID_MISSION_0" : "ID_MISSION_";
-		missionDesc = Localization.instance.Get( txt_name + ((int)curMission.type + 1) );
+		string txt_id = (int)curMission.type + 1 <= 9 ? "ID_MISSION_0" : "ID_MISSION_";
+		missionDesc = Localization.instance.Get( txt_id + ((int)curMission.type + 1) );
 		
 		missionProgress = curThirdMissionProgress;
 		missionTarget = curMission.target;

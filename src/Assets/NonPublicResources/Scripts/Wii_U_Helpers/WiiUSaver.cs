@@ -19,7 +19,7 @@ public static class WiiUSaver {
 
 		if (error == WiiUSave.FSStatus.FS_STATUS_OK) {
 			if (freeSpace < needSpace) {
-				Debug.LogError("SavePlayerProfiles() ERROR! Reason: Not enough space\n"
+				Debug.LogError("SaveToWiiU() ERROR! Reason: Not enough space\n"
 					 + " NeedSpace: " + needSpace + " FreeSpace: " + freeSpace);
 				return;
 			}
@@ -27,10 +27,10 @@ public static class WiiUSaver {
 			PlayerPrefs.Save();
 			error = cmd.FlushQuota();
 			if (error != WiiUSave.FSStatus.FS_STATUS_OK) {
-				Debug.LogError("SavePlayerProfiles() ERROR! Reason: FlushQuota failed");
+				Debug.LogError("SaveToWiiU() ERROR! Reason: FlushQuota failed");
 			}
 		} else {
-			Debug.LogError("SavePlayerProfiles() ERROR! Reason: GetFreeSpaceSize failed");
+			Debug.LogError("SaveToWiiU() ERROR! Reason: GetFreeSpaceSize failed");
 			return;
 		}
 	}

@@ -146,7 +146,7 @@ public class Trailer1CinematicOnEnterRegion : PlayerSensitiveRegion
 	        FixedCamera targetCamFixedCamComp = targetCamera.GetComponent<FixedCamera>();
 	        if ( targetCamFixedCamComp == null )
 	        {
-	            print("Error - FixedCameraRegion '" + gameObject.name + "' was somehow still pointed at an object with no FixedCamera component at activation. Results will be very inconsistent.");
+	            print("Error - Trailer1CinematicOnEnterRegion '" + gameObject.name + "' was somehow still pointed at an object with no FixedCamera component at activation. Results will be very inconsistent.");
 	            return;
 	        }
 	        

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Drrawing sample GUI text in the lower-left.
+/// Drawing sample GUI text in the upper-left.
 /// </summary>
 public class SampleInfo : MonoBehaviour
 {

@@ -26,7 +26,7 @@ public class ContinueScreenHandler : MonoBehaviour {
 	int curCountdownDigit = 10;
 
 
-	float timeToNextDigit = TimePerDigit;
+	float digitTimer = TimePerDigit;
 	bool countdownStoppedByPurchaseRequest = false;
 	
 	
@@ -56,9 +56,9 @@ public class ContinueScreenHandler : MonoBehaviour {
 			return;
 			}
 		
-		timeToNextDigit = timeToNextDigit + timeDiff;
+		digitTimer = digitTimer + timeDiff;
 
-		if(timeToNextDigit >= TimePerDigit) {
+		if(digitTimer >= TimePerDigit) {
 			AdvanceCountdown();
 			}		
 	}
@@ -66,7 +66,7 @@ public class ContinueScreenHandler : MonoBehaviour {
 	// =======================
 	// INTERNAL FUNCTIONS
 	void AdvanceCountdown() {
-		timeToNextDigit = 0;
+		digitTimer = 0;
 		
 		curCountdownDigit--;
 		

@@ -12,10 +12,10 @@ public class LivesDisplayHandler : MonoBehaviour {
 
 	float timeToAutoHide = 0;
 	
-	float timeToNewLives = 0;
+	float livesReductionTimer = 0;
 	bool hasDisplayedLivesReduction = false;
 	
-	float timeAutoHide = 0;
+	float autoHideTimer = 0;
 	
 	float lastRealTime = 0; // How many realtime seconds since we last ran?
 
@@ -34,9 +34,9 @@ public class LivesDisplayHandler : MonoBehaviour {
 		float timeDiff = (Time.realtimeSinceStartup - lastRealTime);
 		
 		if(endLives >= 0 && startLives != endLives && !hasDisplayedLivesReduction) {
-			timeToNewLives += timeDiff;
+			livesReductionTimer += timeDiff;
 			
-			if(timeToNewLives > TimeUntilLivesReduction) {
+			if(livesReductionTimer > TimeUntilLivesReduction) {
 				hasDisplayedLivesReduction = true;
 				
 				SetDisplayedLives(endLives);
@@ -50,12 +50,12 @@ public class LivesDisplayHandler : MonoBehaviour {
 			}
 		
 		if(timeToAutoHide > 0) {
-			timeAutoHide += timeDiff;
+			autoHideTimer += timeDiff;
 			
-			if(timeAutoHide >= timeToAutoHide) {
+			if(autoHideTimer >= timeToAutoHide) {
 				HideLives();
 				timeToAutoHide = 0;
-				timeAutoHide = 0;
+				autoHideTimer = 0;
 				}
 			}
 		
@@ -74,9 +74,9 @@ public class LivesDisplayHandler : MonoBehaviour {
 		postReductionTarget = newPostReductionTarget;
 		postReductionMessage = newPostReductionMessage;
 
-		timeToNewLives = 0;
+		livesReductionTimer = 0;
 		hasDisplayedLivesReduction = false;
-		timeAutoHide = 0;
+		autoHideTimer = 0;
 	}
 
 	public void DisplayLivesReduction(int newStartLives, int newEndLives, float newTimeToAutoHide, GameObject newPostReductionTarget, string newPostReductionMessage, GameObject newPostDisplayTarget, string newPostDisplayMessage) {
@@ -94,9 +94,9 @@ public class LivesDisplayHandler : MonoBehaviour {
 		postDisplayTarget = newPostDisplayTarget;
 		postDisplayMessage = newPostDisplayMessage;
 
-		timeToNewLives = 0;
+		livesReductionTimer = 0;
 		hasDisplayedLivesReduction = false;
-		timeAutoHide = 0;
+		autoHideTimer = 0;
 	}
 	
 	public void SetDisplayedLives(int livesCount) {

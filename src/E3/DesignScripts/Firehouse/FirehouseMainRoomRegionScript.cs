@@ -866,9 +866,9 @@ public class FirehouseMainRoomRegion : PlayerSensitiveRegion {
 			mainRoomScreenHandlerComp.DestroyLeaderboardElement();
 			mainRoomScreenHandlerComp.DestroyContinueButton();
 			
-			int otherState = prevSequenceState;
+			int prevState = prevSequenceState;
 			SetFirehouseSequence(prevFirehouseSequence);
-			curSequenceState = otherState + 1;
+			curSequenceState = prevState + 1;
 		}
 	}
 	
@@ -1086,9 +1086,9 @@ public class FirehouseMainRoomRegion : PlayerSensitiveRegion {
 			mainRoomScreenHandlerComp.DestroySkipStoreButton();
 						
 			
-			int otherState = prevSequenceState;
+			int prevState = prevSequenceState;
 			SetFirehouseSequence(prevFirehouseSequence);
-			curSequenceState = otherState + 1;	
+			curSequenceState = prevState + 1;	
 		}
 	}
 	

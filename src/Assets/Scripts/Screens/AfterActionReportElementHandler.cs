@@ -7,7 +7,7 @@ public class AfterActionReportElementHandler : MonoBehaviour {
 	public const float EarningsSliderPostKDelay = .5f;
 	public const float EarningsSlidersTotalDelay =
 		EarningsSliderInitialDelay +
-		1f + // Exactly how much time it takes the K slider to play out
+		EarningsSliderTime + // Exactly how much time it takes the K slider to play out
 		EarningsSliderPostKDelay +
 		EarningsSliderTime;
 	

@@ -410,7 +410,7 @@ public class FirehouseMainRoomRegion : PlayerSensitiveRegion {
 			curSequenceTimer = 0f;
 			curSequenceState = 11;
 		} else if(curSequenceState == 11) {
-			if(curSequenceTimer > 2.6f) {
+			if(curSequenceTimer > AfterActionReportElementHandler.EarningsSlidersTotalDelay) {
 				mainRoomScreenHandlerComp.ShowGoToStoreButton(gameObject, "GenericSequence_GoToStoreButtonPressed");
 				mainRoomScreenHandlerComp.ShowSkipStoreButton(gameObject, "GenericSequence_ContinueButtonPressed");
 				

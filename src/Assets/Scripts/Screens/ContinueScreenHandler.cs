@@ -33,7 +33,7 @@ public class ContinueScreenHandler : MonoBehaviour {
 	public GameObject continueFinishedTarget = null;
 	public string continueFinishedMessage;
 
-	float lastRealTime = 0; // How many realtime seconds since we last ran?
+	float lastRealTime = 0; // Realtime since startup when we last ran
 	
 	// =================
 	// UNITY FUNCTIONS

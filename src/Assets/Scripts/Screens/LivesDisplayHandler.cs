@@ -17,7 +17,7 @@ public class LivesDisplayHandler : MonoBehaviour {
 	
 	float autoHideTimer = 0;
 	
-	float lastRealTime = 0; // How many realtime seconds since we last ran?
+	float lastRealTime = 0; // Realtime since startup when we last ran
 
 	// Settings for track/msg events
 	GameObject postReductionTarget = null;

@@ -364,7 +364,7 @@ public class GUIManager : MonoBehaviour {
             DespawnUI();
         }
     }
-    #endregion // Firehouse Main Room UI Functions
+    #endregion // Firehouse Shop UI Functions
 
     #region Firehouse Choice Hallway UI Functions
     public bool IsFirehouseChoiceHallwayUIActive() {
@@ -385,7 +385,7 @@ public class GUIManager : MonoBehaviour {
             DespawnUI();
         }
     }
-    #endregion // Firehouse Main Room UI Functions
+    #endregion // Firehouse Choice Hallway UI Functions
 
     #region Pause Screen UI Functions
     public bool IsPauseScreenUIActive() {

@@ -657,7 +657,7 @@ public class StoreScreenHandler : global::UnityEngine.MonoBehaviour
 				global::UnityEngine.GameObject current = enumerator.Current;
 				global::TweenScale tweenScale = current.AddComponent<global::TweenScale>();
 				tweenScale.delay = 0f;
-				tweenScale.duration = 0.07f;
+				tweenScale.duration = UIInterButtonDestructionDelay;
 				tweenScale.from = new global::UnityEngine.Vector3(1f, 1f, 1f);
 				tweenScale.to = new global::UnityEngine.Vector3(0f, 0f, 0f);
 				tweenScale.style = global::UITweener.Style.Once;
@@ -666,7 +666,7 @@ public class StoreScreenHandler : global::UnityEngine.MonoBehaviour
 			this.curSequenceState = 1;
 			this.curSequenceTimer = 0f;
 		}
-		else if (this.curSequenceState == 1 && this.curSequenceTimer > 0.07f)
+		else if (this.curSequenceState == 1 && this.curSequenceTimer > UIInterButtonDestructionDelay)
 		{
 			while (this.spawnedMainElements.Count > 0)
 			{
@@ -701,7 +701,7 @@ public class StoreScreenHandler : global::UnityEngine.MonoBehaviour
 		}
 		else if (this.curSequenceState == 2)
 		{
-			if (this.curSequenceTimer >= 0.07f)
+			if (this.curSequenceTimer >= UIInterButtonCreationDelay)
 			{
 				this.curSequenceState = 3;
 				this.curSequenceTimer = 0f;
@@ -709,7 +709,7 @@ public class StoreScreenHandler : global::UnityEngine.MonoBehaviour
 		}
 		else if (this.curSequenceState == 3)
 		{
-			if (this.curSequenceTimer >= 0.07f)
+			if (this.curSequenceTimer >= UIInterButtonCreationDelay)
 			{
 				this.Add2x6Button(2, global::Localization.instance.Get("ID_BUTTON_PICKUPS"), string.Empty, "ShowPickupsPage", false);
 				this.curSequenceState = 4;
@@ -718,7 +718,7 @@ public class StoreScreenHandler : global::UnityEngine.MonoBehaviour
 		}
 		else if (this.curSequenceState == 4)
 		{
-			if (this.curSequenceTimer >= 0.07f)
+			if (this.curSequenceTimer >= UIInterButtonCreationDelay)
 			{
 				this.curSequenceState = 5;
 				this.curSequenceTimer = 0f;
@@ -726,7 +726,7 @@ public class StoreScreenHandler : global::UnityEngine.MonoBehaviour
 		}
 		else if (this.curSequenceState == 5)
 		{
-			if (this.curSequenceTimer >= 0.07f)
+			if (this.curSequenceTimer >= UIInterButtonCreationDelay)
 			{
 				this.Add2x6Button(4, global::Localization.instance.Get("ID_BUTTON_SUPERBOOSTERS"), string.Empty, "ShowBoostsPage", false);
 				this.curSequenceState = 6;
@@ -735,13 +735,13 @@ public class StoreScreenHandler : global::UnityEngine.MonoBehaviour
 		}
 		else if (this.curSequenceState == 6)
 		{
-			if (this.curSequenceTimer >= 0.07f)
+			if (this.curSequenceTimer >= UIInterButtonCreationDelay)
 			{
 				this.curSequenceState = 7;
 				this.curSequenceTimer = 0f;
 			}
 		}
-		else if (this.curSequenceState == 7 && this.curSequenceTimer >= 0.07f)
+		else if (this.curSequenceState == 7 && this.curSequenceTimer >= UIInterButtonCreationDelay)
 		{
 			this.AddBackButton();
 			this.curSequenceState = 7;
@@ -754,41 +754,41 @@ public class StoreScreenHandler : global::UnityEngine.MonoBehaviour
 		if (this.curSequenceState == 0)
 		{
 			this.storeTakeMoreDamageAbilityName = global::Localization.instance.Get("ID_ABILITIES_FIREPROOFING");
-			this.Add2x6Button(0, this.storeTakeMoreDamageAbilityName, global::Localization.instance.Get("ID_RANK") + " " + global::GameStateManager.Singleton.TakeMoreDamageAbilityLevel + " / " + 3, "ShowTakeMoreDamageAbilityPage", false);
+			this.Add2x6Button(0, this.storeTakeMoreDamageAbilityName, global::Localization.instance.Get("ID_RANK") + " " + global::GameStateManager.Singleton.TakeMoreDamageAbilityLevel + " / " + global::GameStateManager.TakeMoreDamageAbilityLevelMax, "ShowTakeMoreDamageAbilityPage", false);
 			this.curSequenceState = 1;
 			this.curSequenceTimer = 0f;
 		}
 		else if (this.curSequenceState == 1)
 		{
-			if (this.curSequenceTimer >= 0.07f)
+			if (this.curSequenceTimer >= UIInterButtonCreationDelay)
 			{
 				this.storeChargeJumpAbilityName = global::Localization.instance.Get("ID_ABILITIES_JUMP");
-				this.Add2x6Button(1, this.storeChargeJumpAbilityName, global::Localization.instance.Get("ID_RANK") + " " + global::GameStateManager.Singleton.ChargeJumpAbilityLevel + " /" + 2, "ShowChargeJumpAbilityPage", false);
+				this.Add2x6Button(1, this.storeChargeJumpAbilityName, global::Localization.instance.Get("ID_RANK") + " " + global::GameStateManager.Singleton.ChargeJumpAbilityLevel + " /" + global::GameStateManager.ChargeJumpAbilityLevelMax, "ShowChargeJumpAbilityPage", false);
 				this.curSequenceState = 2;
 				this.curSequenceTimer = 0f;
 			}
 		}
 		else if (this.curSequenceState == 2)
 		{
-			if (this.curSequenceTimer >= 0.07f)
+			if (this.curSequenceTimer >= UIInterButtonCreationDelay)
 			{
 				this.storeRegenerationAbilityName = global::Localization.instance.Get("ID_ABILITIES_OUTRUNTHEFIRE");
-				this.Add2x6Button(2, this.storeRegenerationAbilityName, global::Localization.instance.Get("ID_RANK") + " " + global::GameStateManager.Singleton.RegenerationAbilityLevel + " / " + 3, "ShowRegenerationAbilityPage", false);
+				this.Add2x6Button(2, this.storeRegenerationAbilityName, global::Localization.instance.Get("ID_RANK") + " " + global::GameStateManager.Singleton.RegenerationAbilityLevel + " / " + global::GameStateManager.RegenerationAbilityLevelMax, "ShowRegenerationAbilityPage", false);
 				this.curSequenceState = 3;
 				this.curSequenceTimer = 0f;
 			}
 		}
 		else if (this.curSequenceState == 3)
 		{
-			if (this.curSequenceTimer >= 0.07f)
+			if (this.curSequenceTimer >= UIInterButtonCreationDelay)
 			{
 				this.storeAirChargeAbilityName = global::Localization.instance.Get("ID_ABILITIES_MIDAIRCHARGE");
-				this.Add2x6Button(3, this.storeAirChargeAbilityName, global::Localization.instance.Get("ID_RANK") + " " + global::GameStateManager.Singleton.AirChargeAbilityLevel + " / " + 2, "ShowAirChargeAbilityPage", false);
+				this.Add2x6Button(3, this.storeAirChargeAbilityName, global::Localization.instance.Get("ID_RANK") + " " + global::GameStateManager.Singleton.AirChargeAbilityLevel + " / " + global::GameStateManager.AirChargeAbilityLevelMax, "ShowAirChargeAbilityPage", false);
 				this.curSequenceState = 4;
 				this.curSequenceTimer = 0f;
 			}
 		}
-		else if (this.curSequenceState == 4 && this.curSequenceTimer >= 0.07f)
+		else if (this.curSequenceState == 4 && this.curSequenceTimer >= UIInterButtonCreationDelay)
 		{
 			this.AddBackButton();
 			this.curSequenceState = 5;
@@ -801,31 +801,31 @@ public class StoreScreenHandler : global::UnityEngine.MonoBehaviour
 		if (this.curSequenceState == 0)
 		{
 			this.storeKittyMagnetPickupName = global::Localization.instance.Get("ID_PICKUP_CATNIP");
-			this.Add2x6Button(0, this.storeKittyMagnetPickupName, global::Localization.instance.Get("ID_RANK") + " " + global::GameStateManager.Singleton.KittyMagnetPickupLevel + " / " + 3, "ShowKittyMagnetPickupPage", false);
+			this.Add2x6Button(0, this.storeKittyMagnetPickupName, global::Localization.instance.Get("ID_RANK") + " " + global::GameStateManager.Singleton.KittyMagnetPickupLevel + " / " + global::GameStateManager.KittyMagnetPickupLevelMax, "ShowKittyMagnetPickupPage", false);
 			this.curSequenceState = 1;
 			this.curSequenceTimer = 0f;
 		}
 		else if (this.curSequenceState == 1)
 		{
-			if (this.curSequenceTimer >= 0.07f)
+			if (this.curSequenceTimer >= UIInterButtonCreationDelay)
 			{
 				this.storeHealthPickupName = global::Localization.instance.Get("ID_PICKUP_FIRSTAIDKIT");
-				this.Add2x6Button(2, this.storeHealthPickupName, global::Localization.instance.Get("ID_RANK") + " " + global::GameStateManager.Singleton.HealthPickupLevel + " / " + 3, "ShowHealthPickupPage", false);
+				this.Add2x6Button(2, this.storeHealthPickupName, global::Localization.instance.Get("ID_RANK") + " " + global::GameStateManager.Singleton.HealthPickupLevel + " / " + global::GameStateManager.HealthPickupLevelMax, "ShowHealthPickupPage", false);
 				this.curSequenceState = 2;
 				this.curSequenceTimer = 0f;
 			}
 		}
 		else if (this.curSequenceState == 2)
 		{
-			if (this.curSequenceTimer >= 0.07f)
+			if (this.curSequenceTimer >= UIInterButtonCreationDelay)
 			{
 				this.storeInvulnPickupName = global::Localization.instance.Get("ID_PICKUP_KITTYBLESSING");
-				this.Add2x6Button(4, this.storeInvulnPickupName, global::Localization.instance.Get("ID_RANK") + " " + global::GameStateManager.Singleton.InvulnPickupLevel + " / " + 3, "ShowInvulnPickupPage", false);
+				this.Add2x6Button(4, this.storeInvulnPickupName, global::Localization.instance.Get("ID_RANK") + " " + global::GameStateManager.Singleton.InvulnPickupLevel + " / " + global::GameStateManager.InvulnPickupLevelMax, "ShowInvulnPickupPage", false);
 				this.curSequenceState = 3;
 				this.curSequenceTimer = 0f;
 			}
 		}
-		else if (this.curSequenceState == 3 && this.curSequenceTimer >= 0.07f)
+		else if (this.curSequenceState == 3 && this.curSequenceTimer >= UIInterButtonCreationDelay)
 		{
 			this.AddBackButton();
 			this.curSequenceState = 4;
@@ -838,13 +838,13 @@ public class StoreScreenHandler : global::UnityEngine.MonoBehaviour
 		if (this.curSequenceState == 0)
 		{
 			this.storeExtraHealthBoostName = global::Localization.instance.Get("ID_BOOST_HEALTHBOOST");
-			this.Add2x6Button(0, this.storeExtraHealthBoostName, global::Localization.instance.Get("ID_RANK") + " " + global::GameStateManager.Singleton.ExtraHealthBoostLevel + " / " + 3, "ShowExtraHealthBoostPage", false);
+			this.Add2x6Button(0, this.storeExtraHealthBoostName, global::Localization.instance.Get("ID_RANK") + " " + global::GameStateManager.Singleton.ExtraHealthBoostLevel + " / " + global::GameStateManager.ExtraHealthBoostLevelMax, "ShowExtraHealthBoostPage", false);
 			this.curSequenceState = 1;
 			this.curSequenceTimer = 0f;
 		}
 		else if (this.curSequenceState == 1)
 		{
-			if (this.curSequenceTimer >= 0.07f)
+			if (this.curSequenceTimer >= UIInterButtonCreationDelay)
 			{
 				this.storeHazardLevelBoostName = global::Localization.instance.Get("ID_BOOST_HAZARDBOOST");
 				this.Add2x6Button(1, this.storeHazardLevelBoostName, string.Empty, "ShowHazardLevelBoostPage", false);
@@ -854,25 +854,25 @@ public class StoreScreenHandler : global::UnityEngine.MonoBehaviour
 		}
 		else if (this.curSequenceState == 2)
 		{
-			if (this.curSequenceTimer >= 0.07f)
+			if (this.curSequenceTimer >= UIInterButtonCreationDelay)
 			{
 				this.storeKittyMagnetBoostName = global::Localization.instance.Get("ID_BOOST_CATNIPBOOST");
-				this.Add2x6Button(2, this.storeKittyMagnetBoostName, global::Localization.instance.Get("ID_RANK") + " " + global::GameStateManager.Singleton.KittyMagnetBoostLevel + " / " + 3, "ShowKittyMagnetBoostPage", false);
+				this.Add2x6Button(2, this.storeKittyMagnetBoostName, global::Localization.instance.Get("ID_RANK") + " " + global::GameStateManager.Singleton.KittyMagnetBoostLevel + " / " + global::GameStateManager.KittyMagnetBoostLevelMax, "ShowKittyMagnetBoostPage", false);
 				this.curSequenceState = 3;
 				this.curSequenceTimer = 0f;
 			}
 		}
 		else if (this.curSequenceState == 3)
 		{
-			if (this.curSequenceTimer >= 0.07f)
+			if (this.curSequenceTimer >= UIInterButtonCreationDelay)
 			{
 				this.storeInvulnBoostName = global::Localization.instance.Get("ID_BOOST_BLESSINGBOOST");
-				this.Add2x6Button(4, this.storeInvulnBoostName, global::Localization.instance.Get("ID_RANK") + " " + global::GameStateManager.Singleton.InvulnBoostLevel + " / " + 3, "ShowInvulnBoostPage", false);
+				this.Add2x6Button(4, this.storeInvulnBoostName, global::Localization.instance.Get("ID_RANK") + " " + global::GameStateManager.Singleton.InvulnBoostLevel + " / " + global::GameStateManager.InvulnBoostLevelMax, "ShowInvulnBoostPage", false);
 				this.curSequenceState = 4;
 				this.curSequenceTimer = 0f;
 			}
 		}
-		else if (this.curSequenceState == 4 && this.curSequenceTimer >= 0.07f)
+		else if (this.curSequenceState == 4 && this.curSequenceTimer >= UIInterButtonCreationDelay)
 		{
 			this.AddBackButton();
 			this.curSequenceState = 5;
@@ -882,7 +882,7 @@ public class StoreScreenHandler : global::UnityEngine.MonoBehaviour
 
 	public void UpdateShowDressUpScreenSequence()
 	{
-		if (this.curSequenceState == 0 && this.curSequenceTimer >= 0.07f)
+		if (this.curSequenceState == 0 && this.curSequenceTimer >= UIInterButtonCreationDelay)
 		{
 			this.AddBackButton();
 			this.curSequenceState = 1;
@@ -892,7 +892,7 @@ public class StoreScreenHandler : global::UnityEngine.MonoBehaviour
 
 	public void UpdateShowRewardsScreenSequence()
 	{
-		if (this.curSequenceState == 0 && this.curSequenceTimer >= 0.07f)
+		if (this.curSequenceState == 0 && this.curSequenceTimer >= UIInterButtonCreationDelay)
 		{
 			this.AddBackButton();
 			this.AddLeftButton();
@@ -912,7 +912,7 @@ public class StoreScreenHandler : global::UnityEngine.MonoBehaviour
 		}
 		else if (this.curSequenceState == 1)
 		{
-			if (this.curSequenceTimer >= 0.07f)
+			if (this.curSequenceTimer >= UIInterButtonCreationDelay)
 			{
 				this.Add2x6Button(1, this.storeConvertGKToKName, string.Empty, "ShowConvertGKToKPage", false);
 				this.curSequenceState = 2;
@@ -921,7 +921,7 @@ public class StoreScreenHandler : global::UnityEngine.MonoBehaviour
 		}
 		else if (this.curSequenceState == 2)
 		{
-			if (this.curSequenceTimer >= 0.07f)
+			if (this.curSequenceTimer >= UIInterButtonCreationDelay)
 			{
 				this.Add2x6Button(2, global::Localization.instance.Get("ID_GET") + "\n" + global::StoreScreenHandler.GKFontHeader + global::IAPManager.StoreMediumGKBagSize + "[-]" + global::StoreScreenHandler.GKSymbol, string.Empty, "ShowMediumGKBagPage", true);
 				this.curSequenceState = 3;
@@ -930,7 +930,7 @@ public class StoreScreenHandler : global::UnityEngine.MonoBehaviour
 		}
 		else if (this.curSequenceState == 3)
 		{
-			if (this.curSequenceTimer >= 0.07f)
+			if (this.curSequenceTimer >= UIInterButtonCreationDelay)
 			{
 				this.Add2x6Button(3, this.storeKittyDoublerName, string.Empty, "ShowKittyDoublerPage", true);
 				this.curSequenceState = 4;
@@ -939,7 +939,7 @@ public class StoreScreenHandler : global::UnityEngine.MonoBehaviour
 		}
 		else if (this.curSequenceState == 4)
 		{
-			if (this.curSequenceTimer >= 0.07f)
+			if (this.curSequenceTimer >= UIInterButtonCreationDelay)
 			{
 				this.Add2x6Button(4, global::Localization.instance.Get("ID_GET") + "\n" + global::StoreScreenHandler.GKFontHeader + global::IAPManager.StoreLargeGKBagSize + "[-]" + global::StoreScreenHandler.GKSymbol, string.Empty, "ShowLargeGKBagPage", true);
 				this.curSequenceState = 5;
@@ -948,14 +948,14 @@ public class StoreScreenHandler : global::UnityEngine.MonoBehaviour
 		}
 		else if (this.curSequenceState == 5)
 		{
-			if (this.curSequenceTimer >= 0.07f)
+			if (this.curSequenceTimer >= UIInterButtonCreationDelay)
 			{
 				this.Add2x6Button(5, this.storeNineLivesName, string.Empty, "ShowNineLivesPage", true);
 				this.curSequenceState = 6;
 				this.curSequenceTimer = 0f;
 			}
 		}
-		else if (this.curSequenceState == 6 && this.curSequenceTimer >= 0.07f)
+		else if (this.curSequenceState == 6 && this.curSequenceTimer >= UIInterButtonCreationDelay)
 		{
 			this.AddBackButton();
 			this.curSequenceState = 7;
@@ -973,7 +973,7 @@ public class StoreScreenHandler : global::UnityEngine.MonoBehaviour
 		}
 		else if (this.curSequenceState == 1)
 		{
-			if (this.curSequenceTimer >= 0.07f)
+			if (this.curSequenceTimer >= UIInterButtonCreationDelay)
 			{
 				if (this.buyPageCost >= 0)
 				{
@@ -987,7 +987,7 @@ public class StoreScreenHandler : global::UnityEngine.MonoBehaviour
 				this.curSequenceTimer = 0f;
 			}
 		}
-		else if (this.curSequenceState == 2 && this.curSequenceTimer >= 0.07f)
+		else if (this.curSequenceState == 2 && this.curSequenceTimer >= UIInterButtonCreationDelay)
 		{
 			this.AddBackButton();
 			this.curSequenceState = 3;
@@ -1040,7 +1040,7 @@ public class StoreScreenHandler : global::UnityEngine.MonoBehaviour
 			this.curSequenceState = 3;
 			this.curSequenceTimer = 0f;
 		}
-		else if (this.curSequenceState == 3 && this.curSequenceTimer >= 0.07f)
+		else if (this.curSequenceState == 3 && this.curSequenceTimer >= UIInterButtonCreationDelay)
 		{
 			this.AddBackButton();
 			this.curSequenceState = 4;
@@ -1069,14 +1069,14 @@ public class StoreScreenHandler : global::UnityEngine.MonoBehaviour
 		}
 		else if (this.curSequenceState == 1)
 		{
-			if (this.curSequenceTimer >= 0.07f)
+			if (this.curSequenceTimer >= UIInterButtonCreationDelay)
 			{
 				this.Add4x6Button(11, global::Localization.instance.Get("ID_BUTTON_OK"), "BackButtonPressed");
 				this.curSequenceState = 2;
 				this.curSequenceTimer = 0f;
 			}
 		}
-		else if (this.curSequenceState == 2 && this.curSequenceTimer >= 0.07f)
+		else if (this.curSequenceState == 2 && this.curSequenceTimer >= UIInterButtonCreationDelay)
 		{
 			this.AddBackButton();
 			this.curSequenceState = 3;
@@ -1117,7 +1117,7 @@ public class StoreScreenHandler : global::UnityEngine.MonoBehaviour
 			row = 1;
 		}
 		global::UnityEngine.Vector3 localPosition = global::StoreScreenHandler.UISpacing2x6TopLeftPosition;
-		localPosition.x += column * 1496f;
+		localPosition.x += column * UISpacing2x6ButtonHoriz;
 		localPosition.y -= row * UISpacing2x6ButtonVert;
 		button.transform.localPosition = localPosition;
 		global::UILabel[] labels = button.GetComponentsInChildren<global::UILabel>();
@@ -1154,7 +1154,7 @@ public class StoreScreenHandler : global::UnityEngine.MonoBehaviour
 		int column = buttonIndex / 4;
 		int row = buttonIndex - column * 4;
 		global::UnityEngine.Vector3 localPosition = global::StoreScreenHandler.UISpacing4x6TopLeftPosition;
-		localPosition.x += column * 1496f;
+		localPosition.x += column * UISpacing4x6ButtonHoriz;
 		localPosition.y -= row * UISpacing4x6ButtonVert;
 		button.transform.localPosition = localPosition;
 		global::UILabel label = button.GetComponentInChildren<global::UILabel>();
@@ -1427,7 +1427,7 @@ public class StoreScreenHandler : global::UnityEngine.MonoBehaviour
 		}
 		global::TweenScale tweenScale = this.spawnedBackButton.AddComponent<global::TweenScale>();
 		tweenScale.delay = 0f;
-		tweenScale.duration = 0.07f;
+		tweenScale.duration = UIInterButtonDestructionDelay;
 		tweenScale.from = new global::UnityEngine.Vector3(1f, 1f, 1f);
 		tweenScale.to = new global::UnityEngine.Vector3(0f, 0f, 0f);
 		tweenScale.style = global::UITweener.Style.Once;
@@ -1457,7 +1457,7 @@ public class StoreScreenHandler : global::UnityEngine.MonoBehaviour
 		}
 		global::TweenScale tweenScale = this.spawnedLeftButton.AddComponent<global::TweenScale>();
 		tweenScale.delay = 0f;
-		tweenScale.duration = 0.07f;
+		tweenScale.duration = UIInterButtonDestructionDelay;
 		tweenScale.from = new global::UnityEngine.Vector3(1f, 1f, 1f);
 		tweenScale.to = new global::UnityEngine.Vector3(0f, 0f, 0f);
 		tweenScale.style = global::UITweener.Style.Once;
@@ -1487,7 +1487,7 @@ public class StoreScreenHandler : global::UnityEngine.MonoBehaviour
 		}
 		global::TweenScale tweenScale = this.spawnedRightButton.AddComponent<global::TweenScale>();
 		tweenScale.delay = 0f;
-		tweenScale.duration = 0.07f;
+		tweenScale.duration = UIInterButtonDestructionDelay;
 		tweenScale.from = new global::UnityEngine.Vector3(1f, 1f, 1f);
 		tweenScale.to = new global::UnityEngine.Vector3(0f, 0f, 0f);
 		tweenScale.style = global::UITweener.Style.Once;
